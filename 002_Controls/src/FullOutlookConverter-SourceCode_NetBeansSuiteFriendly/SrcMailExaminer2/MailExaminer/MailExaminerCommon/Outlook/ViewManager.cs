@@ -1,0 +1,726 @@
+using System;
+using System.Windows.Forms;
+using System.Globalization;
+using Microsoft.Win32;
+using Logger;
+using System.Data.Odbc;
+using System.Data;
+using SysMailConfidentialityClassification;
+using TORTEZA.SysMessagingItems;
+using System.Drawing;
+using CG.UI;
+
+namespace RalneLio.Tools.OutlookComponent
+{
+    static partial class ViewManager
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void AssignRowToCalendarDT(DataTable p_DataTable, GenericMessageItem p_GenItem)
+        {
+            try
+            {
+                if (p_GenItem is Mail)
+                {
+                    Mail objMail = (Mail)p_GenItem;
+
+                    Bitmap ClosedEnvelopeBitMap = null ;
+                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    if (objMail.Attachments != null && objMail.Attachments.Count > 0)
+                        ClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    if (objMail.UnRead)
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                    else
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             ReadmailOpenEnvelopeBitMap ,
+                                             ClosedEnvelopeBitMap,
+                                             objMail.Subject,
+                                             "",
+                                             "",
+                                             "",
+                                             "",
+                                             objMail.Categories ,    
+                                             objMail.m_objMail_ID,
+                                             "Mail"
+                                           );
+
+                }
+
+                if (p_GenItem is AppointmentItem)
+                {
+                    AppointmentItem objAppt = (AppointmentItem)p_GenItem;
+
+                    Bitmap ApptClosedEnvelopeBitMap = null;
+                    if (objAppt.Attachments != null && objAppt.Attachments.Count > 0)
+                        ApptClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                    else
+                        ApptClosedEnvelopeBitMap = null;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapCalendatImg,
+                                             ApptClosedEnvelopeBitMap ,
+                                             objAppt.Subject,
+                                             objAppt.Location,
+                                             Convert.ToString(objAppt.Start),
+                                             Convert.ToString(objAppt.End),
+                                             "",
+                                             objAppt.Categories,
+                                             objAppt.Appointment_ID,
+                                             "Calendar"
+                                           );
+
+                }
+
+                if (p_GenItem is ContactItem)
+                {
+                    ContactItem objContact = (ContactItem)p_GenItem;
+
+                    Bitmap ContactClosedEnvelopeBitMap = null;
+                    if (objContact.Attachments != null && objContact.Attachments.Count > 0)
+                        ContactClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                    else
+                        ContactClosedEnvelopeBitMap = null;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapContactImg,
+                                             ContactClosedEnvelopeBitMap,
+                                             objContact.Subject,
+                                             objContact.Location,
+                                             "",
+                                             string.Empty,
+                                             "",
+                                             objContact.Categories,
+                                             objContact.Contact_ID,
+                                             "Contact"
+                                           );
+
+                }
+
+
+                if (p_GenItem is DistListItem)
+                {
+                    DistListItem objDistList = (DistListItem)p_GenItem;
+
+                    Bitmap DistListClosedEnvelopeBitMap = null;
+                    if (objDistList.Attachments != null && objDistList.Attachments.Count > 0)
+                        DistListClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                    else
+                        DistListClosedEnvelopeBitMap = null;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapDistListImg,
+                                             DistListClosedEnvelopeBitMap,
+                                             objDistList.Subject,
+                                             objDistList.Location,
+                                             "",
+                                             string.Empty,
+                                             "",
+                                             objDistList.Categories,
+                                             objDistList.DistList_ID,
+                                             "DistList"
+                                           );
+
+                }
+
+                if (p_GenItem is NoteItem)
+                {
+                    NoteItem objNote = (NoteItem)p_GenItem;
+
+                    Bitmap NoteClosedEnvelopeBitMap = null;
+                    if (objNote.Attachments != null && objNote.Attachments.Count > 0)
+                        NoteClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                    else
+                        NoteClosedEnvelopeBitMap = null;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapNoteImg,
+                                             NoteClosedEnvelopeBitMap,
+                                             objNote.Subject,
+                                             string.Empty ,
+                                             "",
+                                             string.Empty,
+                                             "",
+                                             objNote.Categories,
+                                             objNote.Note_ID,
+                                             "Note"
+                                           );
+
+                }
+
+                if (p_GenItem is TaskItem)
+                {
+                    TaskItem objTask = (TaskItem)p_GenItem;
+
+                    Bitmap TaskClosedEnvelopeBitMap = null;
+                    if (objTask.Attachments != null && objTask.Attachments.Count > 0)
+                        TaskClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                    else
+                        TaskClosedEnvelopeBitMap = null;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapTaskImg,
+                                             TaskClosedEnvelopeBitMap,
+                                             objTask.Subject,
+                                             string.Empty,
+                                             "",
+                                             string.Empty,
+                                             "",
+                                             objTask.Categories,
+                                             objTask.Task_ID,
+                                             "Task"
+                                           );
+                }
+
+ 
+                if (p_GenItem is JournalItem)
+                {
+                    JournalItem objJournal = (JournalItem)p_GenItem;
+
+                    Bitmap JnlClosedEnvelopeBitMap = null;
+                    if (objJournal.Attachments != null && objJournal.Attachments.Count > 0)
+                        JnlClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                    else
+                        JnlClosedEnvelopeBitMap = null;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapJournalImg,
+                                             JnlClosedEnvelopeBitMap,
+                                             objJournal.Subject,
+                                             string.Empty,
+                                             "",
+                                             string.Empty,
+                                             "",
+                                             objJournal.Categories,
+                                             objJournal.Journal_ID,
+                                             "Journal"
+                                           );
+
+                }
+
+
+
+            }
+            catch (Exception exp)
+            {
+                LogObj.LogError(CLASS_NAME, "AssignRowToCalendarDT", exp);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void AssignRowToJournalDT(DataTable p_DataTable, GenericMessageItem p_GenItem)
+        {
+            try
+            {
+                if (p_GenItem is Mail)
+                {
+                    Mail objMail = (Mail)p_GenItem;
+
+                    Bitmap ClosedEnvelopeBitMap = null;
+                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    if (objMail.Attachments != null && objMail.Attachments.Count > 0)
+                       ClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    if (objMail.UnRead)
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                    else
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             ReadmailOpenEnvelopeBitMap,
+                                             ClosedEnvelopeBitMap,
+                                             "", 
+                                             string.Empty,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objMail.Categories ,
+                                             objMail.m_objMail_ID,
+                                             "Mail"
+                                           );
+
+                }
+
+                if (p_GenItem is AppointmentItem)
+                {
+                    AppointmentItem objAppt = (AppointmentItem)p_GenItem;
+
+                    Bitmap ApptClosedEnvelopeBitMap = null;
+                    if (objAppt.Attachments != null && objAppt.Attachments.Count > 0)
+                        ApptClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapCalendatImg,
+                                             ApptClosedEnvelopeBitMap ,
+                                             "",
+                                             string.Empty,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objAppt.Categories,
+                                             objAppt.Appointment_ID,
+                                             "Calendar"
+                                           );
+
+                }
+
+                if (p_GenItem is ContactItem)
+                {
+                    ContactItem objContact = (ContactItem)p_GenItem;
+
+                    Bitmap ContactClosedEnvelopeBitMap = null;
+                    if (objContact.Attachments != null && objContact.Attachments.Count > 0)
+                        ContactClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapContactImg,
+                                             ContactClosedEnvelopeBitMap,
+                                             "",
+                                             string.Empty,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objContact.Categories,
+                                             objContact.Contact_ID,
+                                             "Contact"
+                                           );
+
+                }
+
+
+                if (p_GenItem is DistListItem)
+                {
+                    DistListItem objDistList = (DistListItem)p_GenItem;
+
+                    Bitmap DistListClosedEnvelopeBitMap = null;
+                    if (objDistList.Attachments != null && objDistList.Attachments.Count > 0)
+                        DistListClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapDistListImg,
+                                             DistListClosedEnvelopeBitMap,
+                                             "",
+                                             string.Empty,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objDistList.Categories,
+                                             objDistList.DistList_ID,
+                                             "DistList"
+                                           );
+
+                }
+
+                if (p_GenItem is NoteItem)
+                {
+                    NoteItem objNote = (NoteItem)p_GenItem;
+
+                    Bitmap NoteClosedEnvelopeBitMap = null;
+                    if (objNote.Attachments != null && objNote.Attachments.Count > 0)
+                        NoteClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapNoteImg,
+                                             NoteClosedEnvelopeBitMap,
+                                             "",
+                                             string.Empty,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objNote.Categories,
+                                             objNote.Note_ID,
+                                             "Note"
+                                           );
+
+                }
+
+                if (p_GenItem is TaskItem)
+                {
+                    TaskItem objTask = (TaskItem)p_GenItem;
+
+                    Bitmap TaskClosedEnvelopeBitMap = null;
+                    if (objTask.Attachments != null && objTask.Attachments.Count > 0)
+                        TaskClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapTaskImg,
+                                             TaskClosedEnvelopeBitMap,
+                                             "",
+                                             string.Empty,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objTask.Categories,
+                                             objTask.Task_ID,
+                                             "Task"
+                                           );
+                }
+
+                if (p_GenItem is JournalItem)
+                {
+                    JournalItem objJournal = (JournalItem)p_GenItem;
+
+                    Bitmap JnlClosedEnvelopeBitMap = null;
+                    if (objJournal.Attachments != null && objJournal.Attachments.Count > 0)
+                        JnlClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapJournalImg,
+                                             JnlClosedEnvelopeBitMap,
+                                             "",
+                                             objJournal.Subject,
+                                             Convert.ToString(objJournal.Start),
+                                             Convert.ToString(objJournal.Duration),
+                                             "",
+                                             objJournal.Categories,
+                                             objJournal.Journal_ID,
+                                             "Journal"
+                                           );
+
+                }
+               
+                
+                
+            }
+            catch (Exception exp)
+            {
+                LogObj.LogError(CLASS_NAME, "AssignRowToJournalDT", exp);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void AssignRowToTaskDT(DataTable p_DataTable, GenericMessageItem p_GenItem)
+        {
+            try
+            {
+                if (p_GenItem is Mail)
+                {
+                    Mail objMail = (Mail)p_GenItem;
+
+                    Bitmap ClosedEnvelopeBitMap = null;
+                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    if (objMail.Attachments != null && objMail.Attachments.Count > 0)
+                        ClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    if (objMail.UnRead)
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                    else
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             ReadmailOpenEnvelopeBitMap,
+                                             ClosedEnvelopeBitMap,
+                                             objMail.Subject,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objMail.Categories,
+                                             "" ,
+                                             objMail.m_objMail_ID,
+                                             "Mail"
+                                           );
+
+                }
+
+                if (p_GenItem is AppointmentItem)
+                {
+                    AppointmentItem objAppt = (AppointmentItem)p_GenItem;
+
+                    Bitmap ApptClosedEnvelopeBitMap = null;
+                    if (objAppt.Attachments != null && objAppt.Attachments.Count > 0)
+                        ApptClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapCalendatImg,
+                                             ApptClosedEnvelopeBitMap,
+                                             objAppt.Subject,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objAppt.Categories,
+                                             "" ,
+                                             objAppt.Appointment_ID,
+                                             "Calendar"
+                                           );
+
+                }
+
+                if (p_GenItem is ContactItem)
+                {
+                    ContactItem objContact = (ContactItem)p_GenItem;
+
+                    Bitmap ContactClosedEnvelopeBitMap = null;
+                    if (objContact.Attachments != null && objContact.Attachments.Count > 0)
+                        ContactClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapContactImg,
+                                             ContactClosedEnvelopeBitMap,
+                                             objContact.Subject,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objContact.Categories,
+                                             "",
+                                             objContact.Contact_ID,
+                                             "Contact"
+                                           );
+
+                }
+
+
+                if (p_GenItem is DistListItem)
+                {
+                    DistListItem objDistList = (DistListItem)p_GenItem;
+
+                    Bitmap DistListClosedEnvelopeBitMap = null;
+                    if (objDistList.Attachments != null && objDistList.Attachments.Count > 0)
+                        DistListClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapDistListImg,
+                                             DistListClosedEnvelopeBitMap,
+                                             objDistList.Subject,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objDistList.Categories,
+                                             "" ,
+                                             objDistList.DistList_ID,
+                                             "DistList"
+                                           );
+
+                }
+
+                if (p_GenItem is NoteItem)
+                {
+                    NoteItem objNote = (NoteItem)p_GenItem;
+
+                    Bitmap NoteClosedEnvelopeBitMap = null;
+                    if (objNote.Attachments != null && objNote.Attachments.Count > 0)
+                        NoteClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapNoteImg,
+                                             NoteClosedEnvelopeBitMap,
+                                             objNote.Subject,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objNote.Categories,
+                                             "" ,
+                                             objNote.Note_ID,
+                                             "Note"
+                                           );
+
+                }
+
+                if (p_GenItem is TaskItem)
+                {
+                    TaskItem objTask = (TaskItem)p_GenItem;
+
+                    Bitmap TaskClosedEnvelopeBitMap = null;
+                    if (objTask.Attachments != null && objTask.Attachments.Count > 0)
+                        TaskClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapTaskImg,
+                                             TaskClosedEnvelopeBitMap,
+                                             objTask.Subject,
+                                             objTask.Status ,
+                                             Convert.ToString(objTask.DueDate),
+                                             "",
+                                             objTask.Categories,
+                                             "",
+                                             objTask.Task_ID,
+                                             "Task"
+                                           );
+                }
+
+                if (p_GenItem is JournalItem)
+                {
+                    JournalItem objJournal = (JournalItem)p_GenItem;
+
+                    Bitmap JnlClosedEnvelopeBitMap = null;
+                    if (objJournal.Attachments != null && objJournal.Attachments.Count > 0)
+                        JnlClosedEnvelopeBitMap = Common.BitMapAttachImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapJournalImg,
+                                             JnlClosedEnvelopeBitMap,
+                                             objJournal.Subject,
+                                             string.Empty,
+                                             string.Empty,
+                                             "",
+                                             objJournal.Categories,
+                                             "",
+                                             objJournal.Journal_ID,
+                                             "Journal"
+                                           );
+
+                }
+
+
+            }
+            catch (Exception exp)
+            {
+                LogObj.LogError(CLASS_NAME, "AssignRowToTaskDT", exp);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void AssignRowToNoteDT(DataTable p_DataTable,GenericMessageItem p_GenItem)
+        {
+            try
+            {
+                if (p_GenItem is Mail)
+                {
+                    Mail objMail = (Mail)p_GenItem;
+
+                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+
+                    if (objMail.UnRead)
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                    else
+                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             ReadmailOpenEnvelopeBitMap,
+                                             objMail.Subject,
+                                             Convert.ToString(objMail.CreationTime),
+                                             objMail.Categories ,
+                                             string.Empty,
+                                             "Mail"
+                                           );
+
+                }
+
+                if (p_GenItem is AppointmentItem)
+                {
+                    AppointmentItem objAppt = (AppointmentItem)p_GenItem;
+
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapCalendatImg,
+                                             objAppt.Subject,
+                                             Convert.ToString(objAppt.CreationTime),
+                                             objAppt.Categories,
+                                             string.Empty ,
+                                             "Calendar"
+                                           );
+
+                }
+
+                if (p_GenItem is ContactItem)
+                {
+                    ContactItem objContact = (ContactItem)p_GenItem;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapContactImg,
+                                             objContact.Subject,
+                                             Convert.ToString(objContact.CreationTime),
+                                             objContact.Categories,
+                                             string.Empty,
+                                             "Contact"
+                                           );
+
+                }
+                                
+
+                if (p_GenItem is DistListItem)
+                {
+                    DistListItem objDistList = (DistListItem)p_GenItem;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapDistListImg,
+                                             objDistList.Subject,
+                                             Convert.ToString(objDistList.CreationTime),
+                                             objDistList.Categories,
+                                             string.Empty,
+                                             "DistList"
+                                           );
+
+                }
+
+                if (p_GenItem is NoteItem)
+                {
+                    NoteItem objNote = (NoteItem)p_GenItem;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapNoteImg,
+                                             objNote.Subject,
+                                             Convert.ToString(objNote.CreationTime),
+                                             objNote.Categories,
+                                             objNote.Note_ID,
+                                             "Note"
+                                           );
+
+                }
+
+                if (p_GenItem is TaskItem)
+                {
+                    TaskItem objTask = (TaskItem)p_GenItem;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapTaskImg,
+                                             objTask.Subject,
+                                             Convert.ToString(objTask.CreationTime),
+                                             objTask.Categories,
+                                             string.Empty,
+                                             "Task"
+                                           );
+                }
+
+                if (p_GenItem is JournalItem)
+                {
+                    JournalItem objJournal = (JournalItem)p_GenItem;
+
+                    p_DataTable.Rows.Add(
+                                             false,
+                                             Common.BitMapJournalImg,
+                                             objJournal.Subject,
+                                             Convert.ToString(objJournal.CreationTime),
+                                             objJournal.Categories,
+                                             string.Empty,
+                                             "Journal"
+                                           );
+
+                }
+                
+                
+            }
+            catch (Exception exp)
+            {
+                LogObj.LogError(CLASS_NAME, "AssignRowToNoteDT", exp);
+            }
+        }
+    }
+}

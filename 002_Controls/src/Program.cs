@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Forms;
+using System.Diagnostics;
+using Logger;
+
+namespace RalneLio.Tools.OutlookComponent
+{
+    static class Program
+    {
+        private static ExceptionLogger m_LogObj;
+
+        [STAThread]
+        static void Main()
+        {
+            m_LogObj = new ExceptionLogger("Program");
+
+            bool blnIsRunning = CheckIfAppRunning();
+            if (blnIsRunning == true)
+            {
+                PrinoVex.Gadgets.Util.ShowAlert("PrinoVex", "PrinoVex Outlook To PDF Converter v2.0", "Another instance of the application is already running.", 
+                    PrinoVex.Gadgets.Choice.Ok , PrinoVex.Gadgets.IconType.Warning);
+            }
+            else 
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                
+                try
+                {
+                    Application.Run(new Splash());
+                    Application.Run(new OutlookStyleUIView());
+                }
+                catch (Exception ex)
+                {
+                    m_LogObj.LogError("Program","Main",ex);
+                }            
+            }
+        }
+
+        private static bool CheckIfAppRunning()
+        {
+            bool blnResult = false;
+
+            try
+            {
+                string processName = Process.GetCurrentProcess().ProcessName;
+
+                Process[] processList = Process.GetProcessesByName(processName);
+
+                if (processList.Length > 1)
+                {
+                    blnResult = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                m_LogObj.LogError("Program","CheckIfAppRunning",ex);
+            }
+
+            return blnResult;
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using System;
+using System.IO;
+using System.Reflection;
+using log4net;
+
+
+namespace TORTEZA.ReaderManager
+{
+
+
+
+    public class ReaderManager
+    {
+        #region Member Declaration
+        public ILog m_objLogFile = null;
+        #endregion // End Member Declaration
+
+        #region Constructor
+        public ReaderManager()
+        {
+            m_objLogFile = LogManager.GetLogger("ReaderManager");
+            m_objLogFile.Info("ReaderManager() -> ");
+            // Configure log4net
+            log4net.Config.XmlConfigurator.Configure();
+        }
+        #endregion // End Constructor
+
+        #region CheckBaseType
+        private bool CheckBaseType(Type p_type)
+        {
+            if (p_type != null && p_type.BaseType != null)
+            {
+                if (p_type.BaseType.Name.ToLower().CompareTo("object") != 0)
+                {
+                    if (p_type.BaseType.Name.CompareTo("IReaderFactory") == 0)
+                        return true;
+
+                    return CheckBaseType(p_type.BaseType);
+                }
+
+                return false;
+            }
+
+            return false;
+        }
+        #endregion // End CheckBaseType
+
+        #region GetReader
+        /// <summary>
+        ///  Get Reader Factory
+        /// </summary>
+        /// <param name="p_strDLLFullPath"></param>
+        /// <param name="FactoryClassName"></param>
+        /// <param name="p_objParams"></param>
+        /// <returns></returns>
+        public object GetReader(string p_strDLLFullPath, string FactoryClassName, object[] p_objParams)
+        {
+
+            m_objLogFile.Info("ReaderManager -> GetReader()");
+
+            if (!File.Exists(p_strDLLFullPath))
+            {
+                m_objLogFile.Info("ReaderManager() -> File does not Exists.");
+                return null;
+            }
+
+
+            Assembly l_objAssembly = null;
+
+            try
+            {
+                l_objAssembly = System.Reflection.Assembly.LoadFile(p_strDLLFullPath);
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
+            }
+
+            if (l_objAssembly == null)
+                return null;
+
+            Type[] asmTypes = l_objAssembly.GetTypes();
+
+            foreach (Type type in asmTypes)
+            {
+                try
+                {
+                    if (type.Name.ToString().Equals(FactoryClassName)
+                        && type.IsInterface == false
+                        && type.IsClass == true && CheckBaseType(type)
+                        && type.BaseType != null
+                        && type.BaseType.IsAbstract == true)
+                    {
+                        return Process(type, type.Name, "CreateInstance", p_objParams);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            return null;
+        } // End GetReader
+        #endregion // End 
+
+        #region Invoke Method
+        /// <summary>
+        /// Invoke Method
+        /// </summary>
+        /// <param name="p_type"></param>
+        /// <param name="className"></param>
+        /// <param name="methodName"></param>
+        /// <param name="parameterForTheMethod"></param>
+        /// <returns></returns>
+        private object Process(Type p_type, string className, string methodName,
+            object[] parameterForTheMethod)
+        {
+
+            m_objLogFile.Info("ReaderManager -> Process()");
+
+            object l_objRetunVal = null;
+
+            MethodInfo l_objMethodInfo = null;
+            ConstructorInfo l_ConstructorInfo = null;
+
+            object l_TypeInstance = null;
+            Type l_Type = p_type;
+            Type[] parameterTypes = null;
+
+
+            try
+            {
+
+                parameterTypes =
+                    new Type[parameterForTheMethod.GetUpperBound(0) + 1];
+
+                int i = 0;
+                foreach (object param in parameterForTheMethod)
+                {
+                    if (param != null)
+                        parameterTypes[i] = param.GetType();
+
+                    i++;
+                }
+
+
+
+
+                l_objMethodInfo = l_Type.GetMethod(methodName, parameterTypes);
+                l_ConstructorInfo = l_Type.GetConstructor(Type.EmptyTypes);
+
+
+                l_TypeInstance = l_ConstructorInfo.Invoke(null);
+
+
+                l_objRetunVal = l_objMethodInfo.Invoke(l_TypeInstance, parameterForTheMethod);
+
+
+                return l_objRetunVal;
+
+            }
+            catch (Exception e)
+            {
+                m_objLogFile.Error(e.Message + "\n" + e.StackTrace);
+
+            }
+            finally
+            {
+                l_objMethodInfo = null;
+                l_ConstructorInfo = null;
+                l_TypeInstance = null;
+                l_Type = null;
+                parameterTypes = null;
+            }
+            return l_objRetunVal;
+        }
+        #endregion // Invoke Method
+    }
+}
