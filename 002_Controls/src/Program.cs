@@ -18,7 +18,7 @@ namespace RalneLio.Tools.OutlookComponent
             if (blnIsRunning == true)
             {
                 PrinoVex.Gadgets.Util.ShowAlert("PrinoVex", "PrinoVex Outlook To PDF Converter v2.0", "Another instance of the application is already running.", 
-                    PrinoVex.Gadgets.Choice.Ok , PrinoVex.Gadgets.IconType.Warning);
+                    PrinoVex.Gadgets.Choice.OK , PrinoVex.Gadgets.IconType.Warning);
             }
             else 
             {

@@ -280,16 +280,16 @@ namespace RalneLio.Tools.OutlookComponent
             {
                 switch (p_FoldType)
                 {
-                    case FolderType.SENTMAIL:
-                    case FolderType.INBOX:
+                    case FolderType.Microsoft_Outlook_outbox:
+                    case FolderType.Microsoft_Outlook_inbox:
                         _Dtble = UserInput.GetDataTable("MailsViewUserControl");
                         break;
 
-                    case FolderType.CALENDAR:
+                    case FolderType.Microsoft_Outlook_calendar:
                         _Dtble = UserInput.GetDataTable("CalendarsViewUserControl");
                         break;
 
-                    case FolderType.CONTACT:
+                    case FolderType.Microsoft_Outlook_contact:
                         _Dtble = UserInput.GetDataTable("ContactsViewUserControl");
                         break;
 
@@ -297,15 +297,15 @@ namespace RalneLio.Tools.OutlookComponent
                         _Dtble = UserInput.GetDataTable("ContactsViewUserControl");
                         break;
 
-                    case FolderType.NOTE:
+                    case FolderType.Microsoft_Outlook_notes:
                         _Dtble = UserInput.GetDataTable("NotesViewUserControl");
                         break;
 
-                    case FolderType.TASK:
+                    case FolderType.Microsoft_Outlook_tasks:
                         _Dtble = UserInput.GetDataTable("TasksViewUserControl");
                         break;
 
-                    case FolderType.JOURNAL:
+                    case FolderType.Microsoft_Outlook_journal:
                         _Dtble = UserInput.GetDataTable("JournalsViewUserControl");
                         break;
                 }

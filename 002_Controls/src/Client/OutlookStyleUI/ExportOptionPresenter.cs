@@ -8,7 +8,7 @@ namespace RalneLio.Tools.OutlookComponent
     using PrinoVex.Gadgets;
     using SYSLocalLibrary;
     using Logger;
-    using Common;
+    using static Common;
 
     /// <summary>
     /// This class is responsible for handling exportoption dialog related methods.

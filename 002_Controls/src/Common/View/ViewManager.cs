@@ -129,8 +129,8 @@ namespace RalneLio.Tools.OutlookComponent
                             {
                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                 {
-                                    if (l_FolderObj.m_FolderType != FolderType.TYPE_SYS_MAIL_USER_FOLDERS
-                                       && l_FolderObj.m_FolderType != FolderType.TYPE_SYS_INBOX)
+                                    if (l_FolderObj.m_FolderType != FolderType.Microsoft_Outlook_inbox
+                                       && l_FolderObj.m_FolderType != FolderType.Microsoft_Outlook_inbox)
                                     {
                                         continue;
                                     }
@@ -177,14 +177,14 @@ namespace RalneLio.Tools.OutlookComponent
 
                                         switch (l_FolderObj.m_FolderType)
                                         {
-                                            case FolderType.TYPE_SYS_MAIL_USER_FOLDERS:
-                                            case FolderType.TYPE_SYS_OUTBOX:
+                                            case FolderType.Microsoft_Outlook_inbox:
+                                            case FolderType.Microsoft_Outlook_outbox:
                                                 {
                                                     ExportItem(l_MailDt.Rows[RowCnt]["Tag"],
                                                     l_FolderObj, p_ExpInfoObj);
                                                     break;
                                                 }
-                                            case FolderType.TYPE_SYS_TASKS:
+                                            case FolderType.Microsoft_Outlook_tasks:
                                                 {
                                                     if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                         break;
@@ -192,7 +192,7 @@ namespace RalneLio.Tools.OutlookComponent
                                                     l_FolderObj, p_ExpInfoObj);
                                                     break;
                                                 }
-                                            case FolderType.TYPE_SYS_CONTACTS:
+                                            case FolderType.Microsoft_Outlook_contact:
                                                 {
                                                     if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                         break;
@@ -204,7 +204,7 @@ namespace RalneLio.Tools.OutlookComponent
                                                         l_FolderObj, p_ExpInfoObj);
                                                     break;
                                                 }
-                                            case FolderType.TYPE_SYS_CALENDAR:
+                                            case FolderType.Microsoft_Outlook_calendar:
                                                 {
                                                     if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                         break;
@@ -213,7 +213,7 @@ namespace RalneLio.Tools.OutlookComponent
                                                     l_FolderObj, p_ExpInfoObj);
                                                     break;
                                                 }
-                                            case FolderType.TYPE_SYS_JOURNAL:
+                                            case FolderType.Microsoft_Outlook_journal:
                                                 {
                                                     if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                         break;
@@ -221,7 +221,7 @@ namespace RalneLio.Tools.OutlookComponent
                                                     l_FolderObj, p_ExpInfoObj);
                                                     break;
                                                 }
-                                            case FolderType.TYPE_SYS_NOTES:
+                                            case FolderType.Microsoft_Outlook_notes:
                                                 {
                                                     if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                         break;

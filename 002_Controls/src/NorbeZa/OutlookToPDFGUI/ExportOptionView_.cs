@@ -3,17 +3,13 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Logger;
-using SysframeCommonLibrary.CommonDef;
 using GalneVan.Tools.SysForm;
 using GalneVan.Tools.SysButton;
 using GalneVan.Tools.SysPanel;
 using GalneVan.Tools.SysTableLayout;
 using System.Resources;
-using Common;
-using GalneVan.Tools.SysDateTimePicker;
+using static RalneLio.Tools.OutlookComponent.Common;
 using GalneVan.Tools.SysRadioButton;
-using GalneVan.Tools.SysComboBox;
-using GalneVan.Tools.SysCheckBox;
 using GalneVan.Tools.SysTreeView;
 namespace RalneLio.Tools.OutlookComponent
 {

@@ -3,7 +3,6 @@ namespace RalneLio.Tools.OutlookComponent
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using System.Windows.Forms;
 
     using TORTEZA.Reader;
     using TORTEZA.Writer;
@@ -487,15 +486,15 @@ namespace RalneLio.Tools.OutlookComponent
 
                 switch (f_FolderObj.m_FolderType)
                 {
-                    case FolderType.MAIL:
+                    case FolderType.Microsoft_Outlook_inbox:
                         MailID MailIdObj = (MailID)ExportItmObj;
                         ExportMail(MailIdObj, f_FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.CALENDAR:
+                    case FolderType.Microsoft_Outlook_calendar:
                         AppointmentID AppObj = (AppointmentID)ExportItmObj;
                         ExportCalender(AppObj, f_FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.CONTACT:
+                    case FolderType.Microsoft_Outlook_contact:
                         if (ExportItmObj is ContactID)
                         {
                             ContactID ContactObj = (ContactID)ExportItmObj;
@@ -507,15 +506,15 @@ namespace RalneLio.Tools.OutlookComponent
                             ExportDistList(DistListObj, f_FolderObj, p_ExpInfoObj);
                         }
                         break;
-                    case FolderType.NOTE:
+                    case FolderType.Microsoft_Outlook_notes:
                         NoteID NoteObj = (NoteID)ExportItmObj;
                         ExportNote(NoteObj, f_FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.TASK:
+                    case FolderType.Microsoft_Outlook_tasks:
                         TaskID TaskObj = (TaskID)ExportItmObj;
                         ExportTask(TaskObj, f_FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.JOURNAL:
+                    case FolderType.Microsoft_Outlook_journal:
                         JournalID JournalObj = (JournalID)ExportItmObj;
                         ExportJournal(JournalObj, f_FolderObj, p_ExpInfoObj);
                         break;
@@ -601,7 +600,7 @@ namespace RalneLio.Tools.OutlookComponent
                             f_FolderObj.m_folderPath = getValidFolderPath(f_strValidFolderPath, Path.GetExtension(objReader.m_strSrcFilePath), m_IWriterObj.GetType ());
                         else
                         {
-                            if ((p_ExpInfoObj.ExpAs == Common.ExportAs.EML) && (f_FolderObj.m_FolderType != FolderType.MAIL) && (f_FolderObj.m_FolderType != FolderType.UNKNOWN))
+                            if ((p_ExpInfoObj.ExpAs == Common.ExportAs.EML) && (f_FolderObj.m_FolderType != FolderType.Microsoft_Outlook_inbox) && (f_FolderObj.m_FolderType != FolderType.Outlook_PersonalFolder))
                             {
                                 continue;
                             }
@@ -637,8 +636,8 @@ namespace RalneLio.Tools.OutlookComponent
 
                             switch (f_FolderObj.m_FolderType)
                             {
-                                case FolderType.MAIL:
-                                case FolderType.OTHERS:
+                                case FolderType.Microsoft_Outlook_inbox:
+                                case FolderType.Microsoft_Outlook_outbox:
                                     object MailIdObj = row["Tag"];
                                     if (null == MailIdObj)
                                     {
@@ -647,7 +646,7 @@ namespace RalneLio.Tools.OutlookComponent
                                     }
                                     ExportItem(MailIdObj, f_FolderObj, p_ExpInfoObj);
                                     break;
-                                case FolderType.CONTACT:
+                                case FolderType.Microsoft_Outlook_contact:
 
                                     object ContactIDObj = null;
                                     ContactIDObj = row["Tag"];
@@ -661,25 +660,25 @@ namespace RalneLio.Tools.OutlookComponent
                                         if (null != ContactIDObj) ExportItem((DistributionListID)ContactIDObj, f_FolderObj, p_ExpInfoObj);
                                     }
                                     break;
-                                case FolderType.CALENDAR:
+                                case FolderType.Microsoft_Outlook_calendar:
                                     AppointmentID AppID = null;
                                     AppID = (AppointmentID)row["Tag"];
 
                                     if (null != AppID) ExportItem(AppID, f_FolderObj, p_ExpInfoObj);
                                     break;
-                                case FolderType.NOTE:
+                                case FolderType.Microsoft_Outlook_notes:
                                     NoteID NoteID = null;
                                     NoteID = (NoteID)row["Tag"];
 
                                     if (null != NoteID) ExportItem(NoteID, f_FolderObj, p_ExpInfoObj);
                                     break;
-                                case FolderType.TASK:
+                                case FolderType.Microsoft_Outlook_tasks:
                                     TaskID TaskID = null;
                                     TaskID = (TaskID)row["Tag"];
 
                                     ExportItem(TaskID, f_FolderObj, p_ExpInfoObj);
                                     break;
-                                case FolderType.JOURNAL:
+                                case FolderType.Microsoft_Outlook_journal:
                                     JournalID jID = null;
                                     jID = (JournalID)row["Tag"];
 

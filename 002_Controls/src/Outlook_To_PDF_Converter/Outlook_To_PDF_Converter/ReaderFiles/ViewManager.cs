@@ -336,7 +336,7 @@ namespace RalneLio.Tools.OutlookComponent
                     bool bResult = objMailManipulator.convertEmailItemToEml(ref p_objMail, p_objMail.m_strEMLFilePath, UserInput.TempFolderPath);
                 }
 
-                string strReaderId = ((GenericItemID)p_objMail.m_objMailID).m_objFolderID.m_objMailboxId.m_strReaderID;
+                string strReaderId = ((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_objMailboxId.m_strReaderID;
 
                 if (ExportFlag)
                 {
@@ -365,12 +365,12 @@ namespace RalneLio.Tools.OutlookComponent
                             objTemp.m_strSrcFilePath,
                             out strReadermboxId);
 
-                    ExportItem(p_objMail.m_objMailID, objFold, m_ExpInfoObj);
+                    ExportItem(p_objMail.m_objMail_ID, objFold, m_ExpInfoObj);
                 }
                 else
                 {
-                    string strFoldId = GetUniqueFolderID(((GenericItemID)p_objMail.m_objMailID).m_objFolderID);
-                    if (((GenericItemID)p_objMail.m_objMailID).m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
+                    string strFoldId = GetUniqueFolderID(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID);
+                    if (((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strFoldId = strFoldId + "_Mail";
                     }
@@ -388,7 +388,7 @@ namespace RalneLio.Tools.OutlookComponent
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable(((GenericItemID)p_objMail.m_objMailID).m_objFolderID.m_FolderType, dtNew);
+                            AssignDataTable(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType, dtNew);
                         }
                     }
                     else
@@ -406,7 +406,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable(((GenericItemID)p_objMail.m_objMailID).m_objFolderID.m_FolderType, dtNew);
+                                AssignDataTable(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType, dtNew);
                             }
                         }
 

@@ -1,28 +1,11 @@
-using TORTEZA.IO;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SysMessagingReader;
-using TORTEZA.SysMessagingWriter;
-using TORTEZA.SysMessagingWriter.Writer2;
-using CG.Data.DualTree;
-using CG.Data.DualTree.Base;
-using CG.Data.DualTree.DefferedBinders;
-using CoreDataTree.UI.MailPreview;
-using GalneVan.Dialogs;
-using GalneVan.Tools.OutlookComponent.OutlookFoldersViewUserControls;
-using GalneVan.Tools.Preferences;
-using GalneVan.Tools.ReaderWriter;
-using GalneVan.Tools.SYSCRU;
 using GalneVan.Tools.SysMVPCommon;
-using GalneVan.Utils;
 using GalneVan.Widgets.SysMessagingPreviewList;
 using GalneVan.Widgets.SysMessagingPreviewList.TabControls;
 using GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls;
-using GalneVan.Widgets.SysMessagingTree;
-using GalneVan.Widgets.SysMessagingTree.Binders;
-using SysPreviewControls.UIControls.ChecksControl;
 using SysPreviewControls.UserControls;
 using SysPreviewControls.UserControls.Contacts;
 using SysPreviewControls.UserControls.Journal;
@@ -358,7 +341,7 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     string strUniqueFolderID = GetUniqueFolderID(p_objDistList.DistList_ID.m_objFolderID);
 
-                    if (p_objDistList.DistList_ID.m_objFolderID.m_FolderType == MailFolderType.Contact)
+                    if (p_objDistList.DistList_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strUniqueFolderID += "_Contact";
                     }
@@ -373,7 +356,7 @@ namespace RalneLio.Tools.OutlookComponent
                         m_FoldId_Dt_Dict.Add(strUniqueFolderID, objCalendarDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
-                        if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan)
+                        if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
                             AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
                         }
@@ -394,7 +377,7 @@ namespace RalneLio.Tools.OutlookComponent
                             else
                                 m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objCalendarDataTable);
 
-                            if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan)
+                            if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
                                 AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
                             }
@@ -402,7 +385,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                         AssigRowToDT((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objDistList);
 
-                        if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
+                        if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
                         {
                             UpdateUserControl((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
                         }
@@ -457,7 +440,7 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     string strUniqueFolderID = GetUniqueFolderID(p_objJournal.Journal_ID.m_objFolderID);
 
-                    if (p_objJournal.Journal_ID.m_objFolderID.m_FolderType == MailFolderType.Contact)
+                    if (p_objJournal.Journal_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strUniqueFolderID += "_Journal";
                     }
@@ -472,7 +455,7 @@ namespace RalneLio.Tools.OutlookComponent
                         m_FoldId_Dt_Dict.Add(strUniqueFolderID, objCalendarDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
-                        if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan)
+                        if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
                             AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
                         }
@@ -493,7 +476,7 @@ namespace RalneLio.Tools.OutlookComponent
                             else
                                 m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objCalendarDataTable);
 
-                            if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan)
+                            if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
                                 AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
                             }
@@ -501,7 +484,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                         AssigRowToDT((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objJournal);
 
-                        if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
+                        if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
                         {
                             UpdateUserControl((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
                         }
@@ -555,7 +538,7 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     string strUniqueFolderID = GetUniqueFolderID(p_objNote.Note_ID.m_objFolderID);
 
-                    if (p_objNote.Note_ID.m_objFolderID.m_FolderType == MailFolderType.Contact)
+                    if (p_objNote.Note_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strUniqueFolderID += "_Note";
                     }
@@ -570,7 +553,7 @@ namespace RalneLio.Tools.OutlookComponent
                         m_FoldId_Dt_Dict.Add(strUniqueFolderID, objCalendarDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
-                        if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan)
+                        if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
                             AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
                         }
@@ -591,7 +574,7 @@ namespace RalneLio.Tools.OutlookComponent
                             else
                                 m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objCalendarDataTable);
 
-                            if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan)
+                            if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
                                 AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
                             }
@@ -599,7 +582,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                         AssigRowToDT((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objNote);
 
-                        if (m_Readerid_ScanType[strReaderId] == ScanType.Deep_Scan && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
+                        if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
                         {
                             UpdateUserControl((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
                         }

@@ -60,6 +60,31 @@ namespace TORTEZA.SysMessagingItems
         }
 
         public int AttachmentCount = 0;
+
+        #region Common Item Values
+        public string Subject = string.Empty;
+        public string SenderEmailAddress = string.Empty;
+        public string To = string.Empty;
+        public string Body = string.Empty;
+        public string Categories = string.Empty;
+        public DateTime SentOn;
+        public DateTime CreationTime;
+        public long Size;
+
+        /// <summary>
+        /// Copies every value of a source item of the same type into this item
+        /// </summary>
+        protected bool CopyFields(object source)
+        {
+            if (source == null || source.GetType() != GetType())
+                return false;
+            for (Type type = GetType(); type != typeof(object); type = type.BaseType)
+                foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Instance
+                    | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    field.SetValue(this, field.GetValue(source));
+            return true;
+        }
+        #endregion Common Item Values
              
         #region IDisposable Members
 

@@ -5,10 +5,8 @@ using Microsoft.Win32;
 using Logger;
 using System.Data.Odbc;
 using System.Data;
-using SysMailConfidentialityClassification;
 using TORTEZA.SysMessagingItems;
 using System.Drawing;
-using CG.UI;
 
 namespace RalneLio.Tools.OutlookComponent
 {

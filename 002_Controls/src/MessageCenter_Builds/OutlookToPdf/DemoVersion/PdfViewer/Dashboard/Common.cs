@@ -4,7 +4,6 @@ using System.Drawing;
 using GalneVan.Tools.SysTableLayout;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using SysLogger;
 using SYSLocalLibrary;
 using TORTEZA.MailExaminerCommon;
 
@@ -39,6 +38,14 @@ namespace RalneLio.Tools.OutlookComponent
             internal static string AppDirPath = "";
             internal static string ScanFileExt = "";
             internal static string ReaderName = "";
+            #endregion
+            #region Navigation panel names (values of CurrentContext)
+            internal const string NavPnlMail = NavigationBarPanels.Mails;
+            internal const string NavPnlCalen = NavigationBarPanels.Calendar;
+            internal const string NavPnlCont = NavigationBarPanels.Contacts;
+            internal const string NavPnlNotes = NavigationBarPanels.Notes;
+            internal const string NavPnlTasks = NavigationBarPanels.Tasks;
+            internal const string NavPnlJournal = NavigationBarPanels.Journal;
             #endregion
             internal class IconKeys
             {

@@ -11,8 +11,6 @@ using GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls;
 using System.Windows.Forms;
 using GalneVan.Widgets.SysMessagingPreviewList.TabControls;
 using System.Data;
-using GalneVan.Widgets.UIGadgets;
-using TORTEZA.ItemFilter;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
 using log4net;
@@ -128,8 +126,8 @@ namespace RalneLio.Tools.OutlookComponent
       {
         switch (p_FolderObj.m_FolderType)
         {
-          case FolderType.Mail:
-          case FolderType.DeletedItemsMail:
+          case FolderType.Microsoft_Outlook_inbox:
+          case FolderType.Microsoft_Outlook_outbox:
 
             MailsViewUserControl _MailsViewUserControlObj = (MailsViewUserControl)ViewDict["MailsViewUserControl"];
             _MailsViewUserControlObj.ClearMailsViewUserCtrl();
@@ -138,7 +136,7 @@ namespace RalneLio.Tools.OutlookComponent
             _MailPreviewUserCtrlObj.SetObjectToView(null);
             break;
 
-          case FolderType.Calendar:
+          case FolderType.Microsoft_Outlook_calendar:
 
             CalendarsViewUserControl _CalendarsViewUserControlObj = (CalendarsViewUserControl)ViewDict["CalendarsViewUserControl"];
             _CalendarsViewUserControlObj.ClearCalendarViewUserCtrl();
@@ -147,7 +145,7 @@ namespace RalneLio.Tools.OutlookComponent
             _CalendarViewUserControlObj.ClearValues();
             break;
 
-          case FolderType.Contacts:
+          case FolderType.Microsoft_Outlook_contact:
 
             ContactsViewUserControl _ContactsViewUserControlObj = (ContactsViewUserControl)ViewDict["ContactsViewUserControl"];
             _ContactsViewUserControlObj.ClearContactsViewUserCtrl();
@@ -156,7 +154,7 @@ namespace RalneLio.Tools.OutlookComponent
             _ContactViewUserControlObj.ClearValues();
             break;
 
-          case FolderType.Tasks:
+          case FolderType.Microsoft_Outlook_tasks:
 
             TasksViewUserControl _TasksViewUserControlObj = (TasksViewUserControl)ViewDict["TasksViewUserControl"];
             _TasksViewUserControlObj.ClearTasksViewUserCtrl();
@@ -165,7 +163,7 @@ namespace RalneLio.Tools.OutlookComponent
             _TaskViewUserControlObj.ClearValues();
             break;
 
-          case FolderType.Notes:
+          case FolderType.Microsoft_Outlook_notes:
 
             NotesViewUserControl _NotesViewUserControlObj = (NotesViewUserControl)ViewDict["NotesViewUserControl"];
             _NotesViewUserControlObj.ClearNotesViewUserCtrl();
@@ -174,7 +172,7 @@ namespace RalneLio.Tools.OutlookComponent
             _NoteViewUserControlObj.ClearValues();
             break;
 
-          case FolderType.Journal:
+          case FolderType.Microsoft_Outlook_journal:
 
             JournalsViewUserControl _JournalsViewUserControl = (JournalsViewUserControl)ViewDict["JournalsViewUserControl"];
             _JournalsViewUserControl.ClearJournalsViewUserCtrl();
@@ -222,7 +220,7 @@ namespace RalneLio.Tools.OutlookComponent
 
         GetClassNameFromReaderXMLFile(out _ReaderClassName, out _ReaderDLLName);
 
-        string _ReaderDLLPath = UserInput.DynamicDllPath + "\\" + _ReaderDLLName;
+        string _ReaderDLLPath = System.IO.Path.Combine(UserInput.DynamicDllPath, _ReaderDLLName);
         CreateParam paramObj = new CreateParam();
         object[] param = new object[2];
         paramObj.m_strSourcePath = FilePath;
@@ -290,7 +288,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
           Dictionary<string, DataTable> folderIdDTDict = m_ReaderId_Dict[_Folder.m_objFolderID.m_objMailboxId.m_strReaderID];
 
-          if (_Folder.m_FolderType == FolderType.UnknownFolder)
+          if (_Folder.m_FolderType == FolderType.Outlook_PersonalFolder)
           {
             string currContext = Common.CurrentContext;
             switch (currContext)
@@ -323,44 +321,44 @@ namespace RalneLio.Tools.OutlookComponent
             {
               switch (_Folder.m_FolderType)
               {
-                case FolderType.Mail:
-                case FolderType.DeletedItemsMail:
+                case FolderType.Microsoft_Outlook_inbox:
+                case FolderType.Microsoft_Outlook_outbox:
                   MailsViewUserControl _MailsViewUserControlObj = (MailsViewUserControl)ViewDict["MailsViewUserControl"];
                   _MailsViewUserControlObj.AssignDataTable(_FolderDataTable);
                   _MailsViewUserControlObj.UpdateMailsViewUserCtrl();
                   break;
 
-                case FolderType.Calendar:
+                case FolderType.Microsoft_Outlook_calendar:
                   CalendarsViewUserControl _CalendarsViewUserControlObj = (CalendarsViewUserControl)ViewDict["CalendarsViewUserControl"];
                   _CalendarsViewUserControlObj.AssignDataTable(_FolderDataTable);
                   _CalendarsViewUserControlObj.UpdateCalendarsViewUserCtrl();
                   break;
 
-                case FolderType.Contacts:
+                case FolderType.Microsoft_Outlook_contact:
                   ContactsViewUserControl _ContactsViewUserControlObj = (ContactsViewUserControl)ViewDict["ContactsViewUserControl"];
                   _ContactsViewUserControlObj.AssignDataTable(_FolderDataTable);
                   _ContactsViewUserControlObj.UpdateContactsViewUserCtrl();
                   break;
 
-                case FolderType.Notes:
+                case FolderType.Microsoft_Outlook_notes:
                   NotesViewUserControl _NotesViewUserControlObj = (NotesViewUserControl)ViewDict["NotesViewUserControl"];
                   _NotesViewUserControlObj.AssignDataTable(_FolderDataTable);
                   _NotesViewUserControlObj.UpdateNotesViewUserCtrl();
                   break;
 
-                case FolderType.Tasks:
+                case FolderType.Microsoft_Outlook_tasks:
                   TasksViewUserControl _TasksViewUserControlObj = (TasksViewUserControl)ViewDict["TasksViewUserControl"];
                   _TasksViewUserControlObj.AssignDataTable(_FolderDataTable);
                   _TasksViewUserControlObj.UpdateTasksViewUserCtrl();
                   break;
 
-                case FolderType.Journal:
+                case FolderType.Microsoft_Outlook_journal:
                   JournalsViewUserControl _JournalsViewUserControlObj = (JournalsViewUserControl)ViewDict["JournalsViewUserControl"];
                   _JournalsViewUserControlObj.AssignDataTable(_FolderDataTable);
                   _JournalsViewUserControlObj.UpdateJournalsViewUserCtrl();
                   break;
                   
-                case FolderType.UnknownFolder:
+                case FolderType.Outlook_PersonalFolder:
                   if (ViewDict != null && ViewDict.ContainsKey("MailsViewUserControl"))
                   {
                     MailsViewUserControl _MailsViewUserControlObj1 = (MailsViewUserControl)ViewDict["MailsViewUserControl"];
@@ -624,7 +622,7 @@ namespace RalneLio.Tools.OutlookComponent
 
         GetClassNameFromWriterXMLFile(p_ExpInfoObj.WriterName, out _WriterClassName, out _WriterDLLName);
 
-        string _WriterDLLPath = UserInput.DynamicDllPath + "\\" + _WriterDLLName;
+        string _WriterDLLPath = System.IO.Path.Combine(UserInput.DynamicDllPath, _WriterDLLName);
         CreateWriterParams _CreateWriterParamsObj = new CreateWriterParams();
         _CreateWriterParamsObj.objMode = TORTEZA.Writer.SysWriterCommon.Mode.Create;
 
