@@ -47,7 +47,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                 Process[] processList = Process.GetProcessesByName(processName);
 
-                if (processList.Length > 1)
+                if (processList.Length > 1 || CountMonoInstances(processName) > 0)
                 {
                     blnResult = true;
                 }
@@ -58,6 +58,23 @@ namespace RalneLio.Tools.OutlookComponent
             }
 
             return blnResult;
+        }
+
+        /// <summary>
+        /// Under Mono the other instances of the program are named after the runtime (mono-sgen):
+        /// counts those whose command line names this program, leaving out this process
+        /// </summary>
+        private static int CountMonoInstances(string p_ProcessName)
+        {
+            int l_Count = 0;
+            foreach (Process l_Process in Process.GetProcessesByName("mono-sgen"))
+            {
+                string l_CmdLineFile = "/proc/" + l_Process.Id + "/cmdline";
+                if (l_Process.Id != Process.GetCurrentProcess().Id && System.IO.File.Exists(l_CmdLineFile)
+                    && System.IO.File.ReadAllText(l_CmdLineFile).Contains(p_ProcessName + ".exe"))
+                    l_Count++;
+            }
+            return l_Count;
         }
     }
 }

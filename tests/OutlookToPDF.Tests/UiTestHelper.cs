@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,19 +16,38 @@ namespace OutlookToPDF.Tests
     internal static class UiTestHelper
     {
         /// <summary>
-        /// Runs p_Body on a new STA thread and rethrows what it threw
+        /// The one STA thread every window test runs on: Mono's WinForms posts asynchronous calls
+        /// (BackgroundWorker completions, WindowsFormsSynchronizationContext) to the first thread that
+        /// made a control, so windows on a later thread would never get them
+        /// </summary>
+        private static readonly BlockingCollection<Action> s_UiQueue = new BlockingCollection<Action>();
+        private static Thread s_UiThread;
+
+        /// <summary>
+        /// Runs p_Body on the window tests' STA thread and rethrows what it threw
         /// </summary>
         internal static void RunSta(Action p_Body)
         {
             Exception l_Error = null;
-            Thread l_Thread = new Thread(() =>
+            ManualResetEventSlim l_Done = new ManualResetEventSlim();
+            lock (s_UiQueue)
+                if (s_UiThread == null)
+                {
+                    s_UiThread = new Thread(() =>
+                    {
+                        foreach (Action l_Action in s_UiQueue.GetConsumingEnumerable())
+                            l_Action();
+                    }) { IsBackground = true };
+                    s_UiThread.SetApartmentState(ApartmentState.STA);
+                    s_UiThread.Start();
+                }
+            s_UiQueue.Add(() =>
             {
                 try { p_Body(); }
                 catch (Exception ex) { l_Error = ex; }
+                finally { l_Done.Set(); }
             });
-            l_Thread.SetApartmentState(ApartmentState.STA);
-            l_Thread.Start();
-            if (!l_Thread.Join(TimeSpan.FromMinutes(3)))
+            if (!l_Done.Wait(TimeSpan.FromMinutes(3)))
                 throw new TimeoutException("UI test did not end");
             if (l_Error != null)
                 throw new Exception("UI test failed", l_Error);

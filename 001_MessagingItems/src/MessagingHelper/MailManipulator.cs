@@ -23,7 +23,7 @@ namespace TORTEZA.MessagingHelper
                 return false;
 
             MimeMessage l_objMessage = new MimeMessage();
-            l_objMessage.From.Add(new MailboxAddress(p_objMail.SenderEmailAddress ?? string.Empty, p_objMail.SenderEmailAddress ?? string.Empty));
+            AddAddresses(l_objMessage.From, p_objMail.SenderEmailAddress);
             AddAddresses(l_objMessage.To, p_objMail.To);
             AddAddresses(l_objMessage.Cc, p_objMail.CC);
             l_objMessage.Subject = p_objMail.Subject ?? string.Empty;
@@ -52,8 +52,14 @@ namespace TORTEZA.MessagingHelper
             if (string.IsNullOrEmpty(p_strAddresses))
                 return;
             foreach (string l_strAddress in p_strAddresses.Split(';'))
-                if (l_strAddress.Trim().Length > 0)
-                    p_objList.Add(new MailboxAddress(l_strAddress.Trim(), l_strAddress.Trim()));
+            {
+                string l_strTrimmed = l_strAddress.Trim();
+                if (l_strTrimmed.Length == 0)
+                    continue;
+                MailboxAddress l_objAddress;
+                // an address that is not in SMTP form (e.g. an Exchange name) is kept as a name
+                p_objList.Add(MailboxAddress.TryParse(l_strTrimmed, out l_objAddress) ? (InternetAddress)l_objAddress : new GroupAddress(l_strTrimmed));
+            }
         }
     }
 }

@@ -153,7 +153,6 @@ namespace RalneLio.Tools.OutlookComponent
             this.fileToolStripMenuItem,
             this.helpToolStripMenuItem});
             this.menuStrip_Main.Name = "menuStrip_Main";
-            this.menuStrip_Main.TabIndex = 0;
             // 
             // fileToolStripMenuItem
             // 
@@ -164,32 +163,27 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStripSeparator_File,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
-            this.fileToolStripMenuItem.Text = "&File";
             // 
             // addFileToolStripMenuItem
             // 
             this.addFileToolStripMenuItem.Name = "addFileToolStripMenuItem";
-            this.addFileToolStripMenuItem.Text = "Add File";
             this.addFileToolStripMenuItem.Click += new System.EventHandler(this.addFileToolStripMenuItem_Click);
             // 
             // exportToolStripMenuItem
             // 
             this.exportToolStripMenuItem.Enabled = false;
             this.exportToolStripMenuItem.Name = "exportToolStripMenuItem";
-            this.exportToolStripMenuItem.Text = "Export";
             this.exportToolStripMenuItem.Click += new System.EventHandler(this.exportToolStripMenuItem_Click);
             // 
             // toolStrpMnuItem_Close
             // 
             this.toolStrpMnuItem_Close.Enabled = false;
             this.toolStrpMnuItem_Close.Name = "toolStrpMnuItem_Close";
-            this.toolStrpMnuItem_Close.Text = "Close";
             this.toolStrpMnuItem_Close.Click += new System.EventHandler(this.closeToolStripMenuItem_Click);
             // 
             // exitToolStripMenuItem
             // 
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
-            this.exitToolStripMenuItem.Text = "Exit";
             this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
@@ -200,27 +194,22 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStrpMnuItem_Buy,
             this.activateToolStripMenuItem});
             this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
-            this.helpToolStripMenuItem.Text = "&Help";
             // 
             // helpContentsToolStripMenuItem
             // 
             this.helpContentsToolStripMenuItem.Name = "helpContentsToolStripMenuItem";
-            this.helpContentsToolStripMenuItem.Text = "Help";
             // 
             // aboutUsToolStripMenuItem
             // 
             this.aboutUsToolStripMenuItem.Name = "aboutUsToolStripMenuItem";
-            this.aboutUsToolStripMenuItem.Text = "About";
             // 
             // toolStrpMnuItem_Buy
             // 
             this.toolStrpMnuItem_Buy.Name = "toolStrpMnuItem_Buy";
-            this.toolStrpMnuItem_Buy.Text = "Buy";
             // 
             // activateToolStripMenuItem
             // 
             this.activateToolStripMenuItem.Name = "activateToolStripMenuItem";
-            this.activateToolStripMenuItem.Text = "Activate";
             // 
             // toolStrip_Main
             // 
@@ -237,13 +226,11 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStripSeparator_Exit,
             this.toolStripBtn_Exit});
             this.toolStrip_Main.Name = "toolStrip_Main";
-            this.toolStrip_Main.TabIndex = 1;
             // 
             // toolStripBtn_AddFile
             // 
             this.toolStripBtn_AddFile.DisplayStyle = ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_AddFile.Name = "toolStripBtn_AddFile";
-            this.toolStripBtn_AddFile.Text = "Add File";
             this.toolStripBtn_AddFile.Click += new System.EventHandler(this.addFileToolStripMenuItem_Click);
             // 
             // toolStripBtn_Export
@@ -251,7 +238,6 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStripBtn_Export.DisplayStyle = ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_Export.Enabled = false;
             this.toolStripBtn_Export.Name = "toolStripBtn_Export";
-            this.toolStripBtn_Export.Text = "Export";
             this.toolStripBtn_Export.Click += new System.EventHandler(this.exportToolStripMenuItem_Click);
             // 
             // toolStrpBtn_Close
@@ -259,7 +245,6 @@ namespace RalneLio.Tools.OutlookComponent
             this.toolStrpBtn_Close.DisplayStyle = ToolStripItemDisplayStyle.Text;
             this.toolStrpBtn_Close.Enabled = false;
             this.toolStrpBtn_Close.Name = "toolStrpBtn_Close";
-            this.toolStrpBtn_Close.Text = "Close";
             this.toolStrpBtn_Close.Click += new System.EventHandler(this.closeToolStripMenuItem_Click);
             // 
             // toolStripDropDownButton
@@ -269,38 +254,32 @@ namespace RalneLio.Tools.OutlookComponent
             this.horizontalToolStripMenuItem,
             this.verticalToolStripMenuItem});
             this.toolStripDropDownButton.Name = "toolStripDropDownButton";
-            this.toolStripDropDownButton.Text = "Switch View";
             // 
             // horizontalToolStripMenuItem
             // 
             this.horizontalToolStripMenuItem.Checked = true;
             this.horizontalToolStripMenuItem.Name = "horizontalToolStripMenuItem";
-            this.horizontalToolStripMenuItem.Text = "Horizontal";
-            this.horizontalToolStripMenuItem.Click += new System.EventHandler(this.horizontalToolStripMenuItem_Click);
+            this.horizontalToolStripMenuItem.Click += new System.EventHandler(this.switchViewToolStripMenuItem_Click);
             // 
             // verticalToolStripMenuItem
             // 
             this.verticalToolStripMenuItem.Name = "verticalToolStripMenuItem";
-            this.verticalToolStripMenuItem.Text = "Vertical";
-            this.verticalToolStripMenuItem.Click += new System.EventHandler(this.verticalToolStripMenuItem_Click);
+            this.verticalToolStripMenuItem.Click += new System.EventHandler(this.switchViewToolStripMenuItem_Click);
             // 
             // toolStrpBtn_Buy
             // 
             this.toolStrpBtn_Buy.DisplayStyle = ToolStripItemDisplayStyle.Text;
             this.toolStrpBtn_Buy.Name = "toolStrpBtn_Buy";
-            this.toolStrpBtn_Buy.Text = "Buy";
             // 
             // toolStripBtn_Activate
             // 
             this.toolStripBtn_Activate.DisplayStyle = ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_Activate.Name = "toolStripBtn_Activate";
-            this.toolStripBtn_Activate.Text = "Activate";
             // 
             // toolStripBtn_Exit
             // 
             this.toolStripBtn_Exit.DisplayStyle = ToolStripItemDisplayStyle.Text;
             this.toolStripBtn_Exit.Name = "toolStripBtn_Exit";
-            this.toolStripBtn_Exit.Text = "Exit";
             this.toolStripBtn_Exit.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
             // 
             // sysSplitContainer_Main
@@ -312,7 +291,6 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysSplitContainer_Main.Panel2.Controls.Add(this.nonFlickerSplitContainer);
             this.sysSplitContainer_Main.Size = new Size(1180, 711);
             this.sysSplitContainer_Main.SplitterDistance = 240;
-            this.sysSplitContainer_Main.TabIndex = 2;
             // 
             // sysPanel_Navigation
             // 
@@ -395,19 +373,12 @@ namespace RalneLio.Tools.OutlookComponent
                 l_Button.Click += new System.EventHandler(this.sysBtn_Nav_Click);
             }
             this.sysBtn_NavMail.Name = "sysBtn_NavMail";
-            this.sysBtn_NavMail.Text = "Mail";
             this.sysBtn_NavCalendar.Name = "sysBtn_NavCalendar";
-            this.sysBtn_NavCalendar.Text = "Calendar";
             this.sysBtn_NavContacts.Name = "sysBtn_NavContacts";
-            this.sysBtn_NavContacts.Text = "Contacts";
             this.sysBtn_NavTasks.Name = "sysBtn_NavTasks";
-            this.sysBtn_NavTasks.Text = "Tasks";
             this.sysBtn_NavNotes.Name = "sysBtn_NavNotes";
-            this.sysBtn_NavNotes.Text = "Notes";
             this.sysBtn_NavJournal.Name = "sysBtn_NavJournal";
-            this.sysBtn_NavJournal.Text = "Journal";
             this.sysBtn_NavFolderList.Name = "sysBtn_NavFolderList";
-            this.sysBtn_NavFolderList.Text = "Folder List";
             // 
             // nonFlickerSplitContainer
             // 
@@ -416,7 +387,6 @@ namespace RalneLio.Tools.OutlookComponent
             this.nonFlickerSplitContainer.Orientation = Orientation.Horizontal;
             this.nonFlickerSplitContainer.Size = new Size(936, 711);
             this.nonFlickerSplitContainer.SplitterDistance = 300;
-            this.nonFlickerSplitContainer.TabIndex = 0;
             // 
             // contextMenuStrip_Item
             // 
@@ -427,7 +397,6 @@ namespace RalneLio.Tools.OutlookComponent
             // toolStrpMnuItem_ExportItem
             // 
             this.toolStrpMnuItem_ExportItem.Name = "toolStrpMnuItem_ExportItem";
-            this.toolStrpMnuItem_ExportItem.Text = "Export";
             this.toolStrpMnuItem_ExportItem.Click += new System.EventHandler(this.toolStrpMnuItem_ExportItem_Click);
             // 
             // OutlookStyleUIView

@@ -96,7 +96,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                DialogHelper.ShowAlert(AboutText, Choice.OK, IconType.Information);
+                SysDialog.ShowAlert(AboutText, Choice.OK, IconType.Information);
             }
             catch (Exception ex)
             {

@@ -415,11 +415,19 @@ namespace RalneLio.Tools.OutlookComponent
         }
 
         /// <summary>
-        /// Shows a message to the user
+        /// Shows a message to the user once the window's thread is idle: callers raise it while closing
+        /// a modal progress window, inside whose closing a new modal window would not show
         /// </summary>
         internal void ShowMessage(string p_Message, Choice p_Choice, IconType p_IconType)
         {
-            RunOnUiThread("ShowMessage", () => Alert(p_Message, p_Choice, p_IconType));
+            try
+            {
+                BeginInvoke(new Action(() => RunOnUiThread("ShowMessage", () => Alert(p_Message, p_Choice, p_IconType))));
+            }
+            catch (Exception ex)
+            {
+                m_LogObj.LogError(CLASS_NAME, "ShowMessage", ex);
+            }
         }
 
         /// <summary>
@@ -427,15 +435,18 @@ namespace RalneLio.Tools.OutlookComponent
         /// </summary>
         internal Control GetViewContainer(string p_ContainerName)
         {
-            switch (p_ContainerName)
+            try
             {
-                case Common.ContainerList.NonFlickerSplitContainerPanel1:
+                if (p_ContainerName == Common.ContainerList.NonFlickerSplitContainerPanel1)
                     return nonFlickerSplitContainer.Panel1;
-                case Common.ContainerList.NonFlickerSplitContainerPanel2:
+                if (p_ContainerName == Common.ContainerList.NonFlickerSplitContainerPanel2)
                     return nonFlickerSplitContainer.Panel2;
-                default:
-                    return null;
             }
+            catch (Exception ex)
+            {
+                m_LogObj.LogError(CLASS_NAME, "GetViewContainer", ex);
+            }
+            return null;
         }
 
         #endregion
@@ -620,27 +631,15 @@ namespace RalneLio.Tools.OutlookComponent
             }
         }
 
-        private void horizontalToolStripMenuItem_Click(object sender, EventArgs e)
+        private void switchViewToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
-                SetPreviewOrientation(Orientation.Horizontal);
+                SetPreviewOrientation(sender == horizontalToolStripMenuItem ? Orientation.Horizontal : Orientation.Vertical);
             }
             catch (Exception ex)
             {
-                m_LogObj.LogError(CLASS_NAME, "horizontalToolStripMenuItem_Click", ex);
-            }
-        }
-
-        private void verticalToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                SetPreviewOrientation(Orientation.Vertical);
-            }
-            catch (Exception ex)
-            {
-                m_LogObj.LogError(CLASS_NAME, "verticalToolStripMenuItem_Click", ex);
+                m_LogObj.LogError(CLASS_NAME, "switchViewToolStripMenuItem_Click", ex);
             }
         }
 
@@ -753,8 +752,7 @@ namespace RalneLio.Tools.OutlookComponent
         /// </summary>
         private DialogResult Alert(string p_Message, Choice p_Choice, IconType p_IconType)
         {
-            return Util.ShowAlert(Common.Strings.Company, Common.Strings.Company + " " + Common.Strings.Product,
-                p_Message, p_Choice, p_IconType);
+            return Util.ShowAlert(Common.Strings.Company, Common.Strings.Product, p_Message, p_Choice, p_IconType);
         }
 
         /// <summary>
