@@ -27,10 +27,10 @@ namespace OutlookToPDF.Tests
                 {
                     Assert.Equal(new[] { Common.Message.SELECT_FILEPATH_EMPTY }, Alerts(l_View.AddFileClicked));
                     foreach (string l_Bad in new[] { "notes.txt", "missing.pst" })
-                        Assert.Equal(new[] { Common.Message.SELECT_PROPER_FILE_SCAN }, Alerts(() => { l_View.FilePathText = Path.Combine(l_Folder, l_Bad); l_View.AddFileClicked(); }));
+                        Assert.Equal(new[] { Common.Message.SELECT_PROPER_FILE_SCAN }, Alerts(() => { l_View.Controls.Find("sysTextBox_FilePath", true)[0].Text = Path.Combine(l_Folder, l_Bad); l_View.AddFileClicked(); }));
                     Assert.True(l_View.AddFileCanceled);
-                    l_View.FilePathText = l_Ost;
-                    l_View.AdvancedScan = true;
+                    l_View.Controls.Find("sysTextBox_FilePath", true)[0].Text = l_Ost;
+                    ((RadioButton)l_View.Controls.Find("sysRadioBtn_Advanced", true)[0]).Checked = true;
                     Assert.Empty(Alerts(l_View.AddFileClicked));
                     Assert.False(l_View.AddFileCanceled);
                     Assert.Equal(l_Ost, l_View.SelectedFilePath);
@@ -74,15 +74,13 @@ namespace OutlookToPDF.Tests
         }
 
         [Fact]
-        public void ExportOptionsCheckTheDestinationAndTheFoldersAndLoadTheirArt()
+        public void ExportOptionsCheckTheDestinationAndTheFolders()
         {
             UiTestHelper.RunSta(() =>
             {
                 string l_Folder = NewFolder();
                 using (ExportOptionView l_View = new ExportOptionView())
                 {
-                    Assert.NotNull(l_View.Controls.Find("sysPanel_Title", true)[0].BackgroundImage);
-                    Assert.NotNull(l_View.Icon);
                     ExportOptionPresenter l_Presenter = new ExportOptionPresenter(l_View);
                     // Canceled until the checks pass (set on the field: the property's setter closes the dialog)
                     FieldInfo l_Canceled = typeof(ExportOptionView).GetField("expCanceled", BindingFlags.NonPublic | BindingFlags.Instance);

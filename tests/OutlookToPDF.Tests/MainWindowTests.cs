@@ -157,7 +157,7 @@ namespace OutlookToPDF.Tests
                                 foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(p_Form => p_Form.Visible).ToList())
                                     if (l_Form is AddFileView l_Dialog)
                                     {
-                                        l_Dialog.FilePathText = TestFile();
+                                        l_Dialog.Controls.Find("sysTextBox_FilePath", true)[0].Text = TestFile();
                                         l_Dialog.AddFileClicked();
                                     }
                                     else if (l_Form is AlertForm l_Alert)

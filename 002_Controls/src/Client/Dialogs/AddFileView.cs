@@ -84,23 +84,6 @@ namespace RalneLio.Tools.OutlookComponent
             get { return sysRadioBtn_Advanced.Checked ? ScanType.Foreground : ScanType.Quick; }
         }
 
-        /// <summary>
-        /// Text of the file path box
-        /// </summary>
-        internal string FilePathText
-        {
-            get { return sysTextBox_FilePath.Text; }
-            set { sysTextBox_FilePath.Text = value; }
-        }
-
-        /// <summary>
-        /// Chooses the Advanced (true) or Quick scan mode
-        /// </summary>
-        internal bool AdvancedScan
-        {
-            set { sysRadioBtn_Advanced.Checked = value; sysRadioBtn_Quick.Checked = !value; }
-        }
-
         #endregion
 
         #region Internal Methods
