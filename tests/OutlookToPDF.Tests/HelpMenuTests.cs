@@ -1,6 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using RalneLio.Tools.OutlookComponent;
@@ -23,28 +21,28 @@ namespace OutlookToPDF.Tests
                 bool l_Demo = Common.IsDemoVersion;
                 using (LicenseActivationView l_View = new LicenseActivationView())
                 {
-                    l_View.PurchaseOrderId = "PO-42";
+                    Text(l_View, "sysTextBox_OrderId", "PO-42");
                     Assert.Equal(new[] { Common.Message.UTIL_MSG_ENTER_ALL_DETAILS }, DialogTests.Alerts(l_View.ActivateClicked));
-                    l_View.PurchaseOrderId = "";
-                    l_View.PurchaseEmail = "buyer@example.com";
+                    Text(l_View, "sysTextBox_OrderId", "");
+                    Text(l_View, "sysTextBox_Email", "buyer@example.com");
                     Assert.Equal(new[] { Common.Message.UTIL_MSG_ENTER_ALL_DETAILS }, DialogTests.Alerts(l_View.ActivateClicked));
 
-                    // A local port nothing listens on: the mail server refuses the request
-                    TcpListener l_Listener = new TcpListener(IPAddress.Loopback, 0);
-                    l_Listener.Start();
-                    l_View.SmtpPort = ((IPEndPoint)l_Listener.LocalEndpoint).Port;
-                    l_Listener.Stop();
-                    l_View.SmtpHost = "127.0.0.1";
-                    l_View.PurchaseOrderId = "PO-42";
+                    // the shipped setting points the mail server at this machine, where none runs
+                    Text(l_View, "sysTextBox_OrderId", "PO-42");
                     Assert.Equal(new[] { Common.Message.UTIL_MSG_UNABLE_TO_SEND_DEMO_LICENSE_FILE }, DialogTests.Alerts(l_View.ActivateClicked));
 
-                    l_View.GetLicenseFileMode = false;
+                    ((RadioButton)l_View.Controls.Find("sysRadioBtn_Register", true)[0]).Checked = true;
                     Assert.Equal(new[] { Common.Message.UTIL_MSG_SELECT_LICENSE_FILE }, DialogTests.Alerts(l_View.ActivateClicked));
-                    l_View.LicenseFilePath = l_LicFile;
+                    Text(l_View, "sysTextBox_LicenseFile", l_LicFile);
                     Assert.Equal(new[] { Common.Message.UTIL_MSG_SELECT_LICENSE_FILE }, DialogTests.Alerts(l_View.ActivateClicked));
                 }
                 Assert.Equal(l_Demo, Common.IsDemoVersion);
             });
+        }
+
+        private static void Text(Form p_Form, string p_Name, string p_Text)
+        {
+            p_Form.Controls.Find(p_Name, true)[0].Text = p_Text;
         }
 
         [Fact]

@@ -74,34 +74,6 @@ namespace RalneLio.Tools.OutlookComponent
 
         #endregion
 
-        #region Properties
-
-        /// <summary>
-        /// Whether "Get licence file" is chosen (else "Register licence")
-        /// </summary>
-        internal bool GetLicenseFileMode
-        {
-            get { return sysRadioBtn_GetLicense.Checked; }
-            set { sysRadioBtn_GetLicense.Checked = value; sysRadioBtn_Register.Checked = !value; }
-        }
-
-        /// <summary>Purchase order ID</summary>
-        internal string PurchaseOrderId { set { sysTextBox_OrderId.Text = value; } }
-
-        /// <summary>Purchase e-mail address</summary>
-        internal string PurchaseEmail { set { sysTextBox_Email.Text = value; } }
-
-        /// <summary>Path of the licence file to register</summary>
-        internal string LicenseFilePath { set { sysTextBox_LicenseFile.Text = value; } }
-
-        /// <summary>Mail server the licence request goes to</summary>
-        internal string SmtpHost { set { m_SmtpHost = value; } }
-
-        /// <summary>Port of the mail server</summary>
-        internal int SmtpPort { set { m_SmtpPort = value; } }
-
-        #endregion
-
         #region Internal Methods
 
         /// <summary>
@@ -111,7 +83,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                if (!GetLicenseFileMode)
+                if (!sysRadioBtn_GetLicense.Checked)
                 {
                     // No licence key ships with this program, so no file can be verified as a licence
                     if (sysTextBox_LicenseFile.Text.Trim().Length > 0)
