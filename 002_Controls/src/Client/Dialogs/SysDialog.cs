@@ -49,9 +49,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// <param name="p_Key">resource key</param>
         internal static string GetString(string p_Key)
         {
-            if (Common.ClassObjects.ResourceStrManager == null)
-                Common.ClassObjects.ResourceStrManager = new SYSLocalLibrary.ClassResourceManager(
-                    typeof(SysDialog).Namespace + ".OutlookComponent", typeof(SysDialog).Assembly);
             return Common.ClassObjects.ResourceStrManager.GetString(p_Key, Common.Strings.AppLanguage);
         }
 

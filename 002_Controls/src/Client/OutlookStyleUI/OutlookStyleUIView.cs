@@ -422,7 +422,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                BeginInvoke(new Action(() => RunOnUiThread("ShowMessage", () => Alert(p_Message, p_Choice, p_IconType))));
+                BeginInvoke(new Action(() => RunOnUiThread("ShowMessage", () => SysDialog.ShowAlert(p_Message, p_Choice, p_IconType))));
             }
             catch (Exception ex)
             {
@@ -476,7 +476,7 @@ namespace RalneLio.Tools.OutlookComponent
             try
             {
                 if (!m_ExitConfirmed && e.CloseReason == CloseReason.UserClosing)
-                    e.Cancel = Alert(Common.Message.ASK_EXIT, Choice.YesNo, IconType.Question) != DialogResult.Yes;
+                    e.Cancel = SysDialog.ShowAlert(Common.Message.ASK_EXIT, Choice.YesNo, IconType.Question) != DialogResult.Yes;
             }
             catch (Exception ex)
             {
@@ -598,10 +598,10 @@ namespace RalneLio.Tools.OutlookComponent
                     l_FileNode = l_FileNode.Parent;
                 if (l_FileNode == null)
                 {
-                    Alert(Common.Message.SELECT_FILE_TO_CLOSE, Choice.OK, IconType.Information);
+                    SysDialog.ShowAlert(Common.Message.SELECT_FILE_TO_CLOSE, Choice.OK, IconType.Information);
                     return;
                 }
-                if (Alert(Common.Message.CLOSE_FILE, Choice.YesNo, IconType.Question) != DialogResult.Yes)
+                if (SysDialog.ShowAlert(Common.Message.CLOSE_FILE, Choice.YesNo, IconType.Question) != DialogResult.Yes)
                     return;
 
                 m_PresenterObj.RemoveFileInfoFrmDtStruct(((Common.NodeInfo)l_FileNode.Tag).FilePath);
@@ -620,7 +620,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                if (Alert(Common.Message.ASK_EXIT, Choice.YesNo, IconType.Question) != DialogResult.Yes)
+                if (SysDialog.ShowAlert(Common.Message.ASK_EXIT, Choice.YesNo, IconType.Question) != DialogResult.Yes)
                     return;
                 m_ExitConfirmed = true;
                 Close();
@@ -745,14 +745,6 @@ namespace RalneLio.Tools.OutlookComponent
                 ? nonFlickerSplitContainer.Height : nonFlickerSplitContainer.Width) * 2 / 5;
             horizontalToolStripMenuItem.Checked = p_Orientation == Orientation.Horizontal;
             verticalToolStripMenuItem.Checked = p_Orientation == Orientation.Vertical;
-        }
-
-        /// <summary>
-        /// Shows an alert titled with the company and product names
-        /// </summary>
-        private DialogResult Alert(string p_Message, Choice p_Choice, IconType p_IconType)
-        {
-            return Util.ShowAlert(Common.Strings.Company, Common.Strings.Product, p_Message, p_Choice, p_IconType);
         }
 
         /// <summary>
