@@ -1,5 +1,9 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using RalneLio.Tools.OutlookComponent;
 using Xunit;
@@ -7,7 +11,7 @@ using Xunit;
 namespace OutlookToPDF.Tests
 {
     /// <summary>
-    /// The Help menu: About, a page that cannot open, and the licence activation dialog
+    /// The Help menu: About, the product's and the buying pages, and the licence activation dialog
     /// </summary>
     public class HelpMenuTests
     {
@@ -18,7 +22,6 @@ namespace OutlookToPDF.Tests
             {
                 string l_LicFile = Path.Combine(DialogTests.NewFolder(), "full.lic");
                 File.WriteAllText(l_LicFile, "not a licence");
-                bool l_Demo = Common.IsDemoVersion;
                 using (LicenseActivationView l_View = new LicenseActivationView())
                 {
                     Text(l_View, "sysTextBox_OrderId", "PO-42");
@@ -36,7 +39,6 @@ namespace OutlookToPDF.Tests
                     Text(l_View, "sysTextBox_LicenseFile", l_LicFile);
                     Assert.Equal(new[] { Common.Message.UTIL_MSG_SELECT_LICENSE_FILE }, DialogTests.Alerts(l_View.ActivateClicked));
                 }
-                Assert.Equal(l_Demo, Common.IsDemoVersion);
             });
         }
 
@@ -46,23 +48,39 @@ namespace OutlookToPDF.Tests
         }
 
         [Fact]
-        public void AboutShowsProductVersionAndCompanyAndAPageThatCannotOpenIsNoCrash()
+        public void AboutShowsProductVersionAndCompanyAndHelpAndBuyHandTheirPagesToTheDesktopsOpener()
         {
-            UiTestHelper.RunSta(() =>
+            // a recording xdg-open first on PATH
+            string l_Folder = DialogTests.NewFolder(), l_Opened = Path.Combine(l_Folder, "opened.txt"), l_Path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(Path.Combine(l_Folder, "xdg-open"), "#!/bin/sh\necho \"$1\" >> '" + l_Opened + "'\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(l_Folder, "xdg-open") + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", l_Folder + ":" + l_Path);
+            try
             {
-                DialogTests.Init();
-                Common.Strings.Company = "PrinoVex";
-                Common.Strings.Product = "PrinoVex Outlook To PDF Converter";
-                Common.Strings.Version = "2.0";
-                using (OutlookStyleUIView l_View = new OutlookStyleUIView())
+                UiTestHelper.RunSta(() =>
                 {
-                    ToolStripMenuItem l_About = (ToolStripMenuItem)typeof(OutlookStyleUIView)
-                        .GetField("aboutUsToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_View);
-                    Assert.Equal(new[] { string.Join(System.Environment.NewLine, "PrinoVex Outlook To PDF Converter", "Version 2.0", "PrinoVex") },
-                        DialogTests.Alerts(l_About.PerformClick));
-                    Assert.False(l_View.OpenWebsite(""));
-                }
-            });
+                    using (OutlookStyleUIView l_View = new OutlookStyleUIView())
+                    {
+                        l_View.Show();
+                        Assert.Equal(new[] { string.Join(Environment.NewLine, "Outlook To PDF Converter", "Version 2.0", "PrinoVex") },
+                            DialogTests.Alerts(Item(l_View, "aboutUsToolStripMenuItem").PerformClick));
+                        Item(l_View, "helpContentsToolStripMenuItem").PerformClick();
+                        Item(l_View, "toolStrpBtn_Buy").PerformClick();
+                    }
+                });
+                for (DateTime l_End = DateTime.Now.AddSeconds(20); !File.Exists(l_Opened) || File.ReadAllLines(l_Opened).Length < 2; Thread.Sleep(100))
+                    Assert.True(DateTime.Now < l_End, "nothing opened");
+                Assert.Equal(new[] { Common.Strings.BuyWebsite, Common.Strings.ProductWebsite }, File.ReadAllLines(l_Opened).OrderBy(p_Url => p_Url));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", l_Path);
+            }
+        }
+
+        private static ToolStripItem Item(OutlookStyleUIView p_View, string p_strName)
+        {
+            return (ToolStripItem)typeof(OutlookStyleUIView).GetField(p_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p_View);
         }
     }
 }

@@ -37,24 +37,25 @@ namespace OutlookToPDF.Tests
             ProcessStartInfo l_Start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OutlookToPDFConverter.exe") + "\"") { UseShellExecute = false };
             using (Process l_First = Process.Start(l_Start))
             {
-                Thread.Sleep(2000);
-                using (Process l_Second = Process.Start(l_Start))
+                try
                 {
-                    try
+                    // the main window's title names the version as "2.0", the alert's as "v2.0"
+                    WaitForWindow(l_First, "Converter 2.0");
+                    using (Process l_Second = Process.Start(l_Start))
                     {
-                        // the alert's title names the version ("... Converter v2.0"), the main window's does not
-                        DateTime l_End = DateTime.Now.AddSeconds(60);
-                        while (!WindowExists("Converter v2.0"))
+                        try
                         {
-                            Assert.True(DateTime.Now < l_End, "no alert");
-                            Thread.Sleep(500);
+                            WaitForWindow(l_Second, "Converter v2.0");
+                        }
+                        finally
+                        {
+                            l_Second.Kill();
                         }
                     }
-                    finally
-                    {
-                        l_Second.Kill();
-                        l_First.Kill();
-                    }
+                }
+                finally
+                {
+                    l_First.Kill();
                 }
             }
         }
@@ -64,9 +65,8 @@ namespace OutlookToPDF.Tests
         {
             WithWindow(false, p_View =>
             {
-                Assert.Equal("PrinoVex Outlook To PDF Converter", Common.Strings.Product);
                 Assert.Equal("pst;ost", Common.Strings.ScanFileExt);
-                Assert.StartsWith(Common.Strings.Product, p_View.Text);
+                Assert.Equal("PrinoVex Outlook To PDF Converter 2.0", p_View.Text);
                 Assert.Equal("File", Item(p_View, "fileToolStripMenuItem").Text);
                 foreach (KeyValuePair<string, string> l_Label in new Dictionary<string, string> {
                     { "exportToolStripMenuItem", "OUTLOOKSTYLEUIFORM_EXPORT" }, { "toolStrpBtn_Close", "OUTLOOKSTYLEUIFORM_CLOSE" },
@@ -77,7 +77,9 @@ namespace OutlookToPDF.Tests
                 Assert.False(Item(p_View, "exportToolStripMenuItem").Enabled);
                 Assert.False(Item(p_View, "toolStrpBtn_Close").Enabled);
 
-                Assert.Equal(new[] { Common.Message.ASK_EXIT }, UiTestHelper.AnswerAlerts(DialogResult.No, () => Item(p_View, "toolStripBtn_Exit").PerformClick()));
+                List<string> l_Titles = new List<string>();
+                Assert.Equal(new[] { Common.Message.ASK_EXIT }, UiTestHelper.AnswerAlerts(DialogResult.No, () => Item(p_View, "toolStripBtn_Exit").PerformClick(), l_Titles));
+                Assert.Equal(new[] { "PrinoVex - PrinoVex Outlook To PDF Converter" }, l_Titles);
                 Assert.False(p_View.IsDisposed);
                 UiTestHelper.AnswerAlerts(DialogResult.Yes, () => Item(p_View, "toolStripBtn_Exit").PerformClick());
                 WaitFor(() => p_View.IsDisposed);
@@ -110,9 +112,20 @@ namespace OutlookToPDF.Tests
             {
                 TreeView l_Mails = Tree(p_View, "sysTreeView_Mails");
                 TreeView l_FolderList = Tree(p_View, "sysTreeView_FolderList");
+                DataGridView l_Grid = UiTestHelper.Grid((MailsViewUserControl)ViewManager.DisplayView(new[] { "MailsViewUserControl" }, false)[0]);
+
+                // a folder checked in the tree opens with its rows checked
+                TreeNode l_Checked = FolderNode(l_Mails, "Systems");
+                l_Checked.Checked = true;
+                Assert.False(ViewManager.IsItemsSelected());
+                l_Mails.SelectedNode = l_Checked;
+                WaitFor(() => l_Grid.RowCount == 7);
+                Assert.All(l_Grid.Rows.Cast<DataGridViewRow>(), p_Row => Assert.Equal(true, p_Row.Cells["Select All"].Value));
+                Assert.True(ViewManager.IsItemsSelected());
+                l_Checked.Checked = false;
+
                 TreeNode l_Folder = FolderNode(l_Mails, "Personal");
                 l_Mails.SelectedNode = l_Folder;
-                DataGridView l_Grid = ((MailsViewUserControl)ViewManager.DisplayView(new[] { "MailsViewUserControl" }, false)[0]).ItemsGrid;
                 WaitFor(() => l_Grid.RowCount == 47);
 
                 l_Folder.Checked = true;
@@ -162,7 +175,7 @@ namespace OutlookToPDF.Tests
                                     }
                                     else if (l_Form is AlertForm l_Alert)
                                     {
-                                        l_Alerts.Add(l_Alert.Message);
+                                        l_Alerts.Add(UiTestHelper.AlertMessage(l_Alert));
                                         l_Alert.DialogResult = DialogResult.OK;
                                     }
                             };
@@ -208,14 +221,18 @@ namespace OutlookToPDF.Tests
                     yield return l_Sub;
         }
 
-        private static bool WindowExists(string p_strTitle)
+        /// <summary>Waits for a window of the process whose title holds p_strTitle</summary>
+        private static void WaitForWindow(Process p_Process, string p_strTitle)
         {
-            using (Process l_Search = Process.Start(new ProcessStartInfo("xdotool", "search --name \"" + p_strTitle + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                l_Search.StandardOutput.ReadToEnd();
-                l_Search.WaitForExit();
-                return l_Search.ExitCode == 0;
-            }
+            for (DateTime l_End = DateTime.Now.AddSeconds(60); ; Thread.Sleep(500))
+                using (Process l_Search = Process.Start(new ProcessStartInfo("xdotool", "search --pid " + p_Process.Id + " --name \"" + p_strTitle + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+                {
+                    l_Search.StandardOutput.ReadToEnd();
+                    l_Search.WaitForExit();
+                    if (l_Search.ExitCode == 0)
+                        return;
+                    Assert.True(DateTime.Now < l_End, "no window \"" + p_strTitle + "\"");
+                }
         }
 
         private static string Resource(string p_strKey)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using PrinoVex.Gadgets;
@@ -54,9 +55,10 @@ namespace OutlookToPDF.Tests
         }
 
         /// <summary>
-        /// While p_Body runs, answers every alert with p_Answer; returns the alerts' messages
+        /// While p_Body runs, answers every alert with p_Answer; returns the alerts' messages (their titles
+        /// go to p_Titles)
         /// </summary>
-        internal static List<string> AnswerAlerts(DialogResult p_Answer, Action p_Body)
+        internal static List<string> AnswerAlerts(DialogResult p_Answer, Action p_Body, List<string> p_Titles = null)
         {
             List<string> l_Messages = new List<string>();
             using (System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 })
@@ -66,7 +68,8 @@ namespace OutlookToPDF.Tests
                     foreach (Form l_Form in Application.OpenForms)
                         if (l_Form is AlertForm l_Alert && l_Alert.Visible)
                         {
-                            l_Messages.Add(l_Alert.Message);
+                            l_Messages.Add(AlertMessage(l_Alert));
+                            p_Titles?.Add(l_Alert.Text);
                             l_Alert.DialogResult = p_Answer;
                             break;
                         }
@@ -75,6 +78,31 @@ namespace OutlookToPDF.Tests
                 p_Body();
             }
             return l_Messages;
+        }
+
+        /// <summary>The message an alert shows</summary>
+        internal static string AlertMessage(AlertForm p_Alert)
+        {
+            return p_Alert.Controls.OfType<Label>().Single().Text;
+        }
+
+        /// <summary>The grid of an item list</summary>
+        internal static DataGridView Grid(Control p_List)
+        {
+            return (DataGridView)p_List.Controls.Find("sysDataGridView_Items", true)[0];
+        }
+
+        /// <summary>The control and every control inside it</summary>
+        internal static IEnumerable<Control> Descendants(Control p_Control)
+        {
+            return new[] { p_Control }.Concat(p_Control.Controls.Cast<Control>().SelectMany(Descendants));
+        }
+
+        /// <summary>The text a preview shows beside the field label p_Label</summary>
+        internal static string Field(Control p_Preview, string p_Label)
+        {
+            Control l_Label = Descendants(p_Preview).First(p_Control => p_Control is Label && p_Control.Text == p_Label);
+            return l_Label.Parent.Controls[l_Label.Parent.Controls.GetChildIndex(l_Label) + 1].Text;
         }
     }
 }

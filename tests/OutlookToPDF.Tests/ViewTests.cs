@@ -27,11 +27,12 @@ namespace OutlookToPDF.Tests
         {
             WithFolder(ENRON, "Systems", (p_View, p_Node) =>
             {
-                ChooseRow(View<MailsViewUserControl>("MailsViewUserControl").ItemsGrid, "Subject", "eRequest");
+                ChooseRow(UiTestHelper.Grid(View<MailsViewUserControl>("MailsViewUserControl")), "Subject", "eRequest");
                 SysMailPreviewTabControl l_Preview = View<SysMailPreviewTabControl>("MailViewUserControl");
-                Assert.Equal("eRequest", l_Preview.DetailPanel.GetText("Subject:"));
-                Assert.Equal("Carl Carter/NA/Enron@Enron", l_Preview.DetailPanel.GetText("From:"));
-                Assert.Contains("the eRequests that you filled out never made it to EnronOnline", l_Preview.DetailPanel.BodyText);
+                Assert.Equal("eRequest", UiTestHelper.Field(l_Preview, "Subject:"));
+                Assert.Equal("Carl Carter/NA/Enron@Enron", UiTestHelper.Field(l_Preview, "From:"));
+                Assert.Contains("the eRequests that you filled out never made it to EnronOnline",
+                    UiTestHelper.Descendants(l_Preview).OfType<TextBox>().Single(p_Box => p_Box.Multiline).Text);
             });
         }
 
@@ -40,7 +41,7 @@ namespace OutlookToPDF.Tests
         {
             WithFolder(ENRON, "Systems", (p_View, p_Node) =>
             {
-                DataGridView l_Grid = View<MailsViewUserControl>("MailsViewUserControl").ItemsGrid;
+                DataGridView l_Grid = UiTestHelper.Grid(View<MailsViewUserControl>("MailsViewUserControl"));
                 WaitFor(() => l_Grid.RowCount == 7);
                 Assert.False(ViewManager.IsItemsSelected());
                 l_Grid.Rows[3].Cells["Select All"].Value = true;
@@ -56,14 +57,16 @@ namespace OutlookToPDF.Tests
             WithFolder(ENRON, "Personal", (p_View, p_Node) =>
             {
                 MailsViewUserControl l_List = View<MailsViewUserControl>("MailsViewUserControl");
-                WaitFor(() => l_List.ItemsGrid.RowCount == 47);
-                l_List.TopCkBox.Checked = true;
-                Assert.All(l_List.ItemsGrid.Rows.Cast<DataGridViewRow>(), p_Row => Assert.Equal(true, p_Row.Cells["Select All"].Value));
+                DataGridView l_Grid = UiTestHelper.Grid(l_List);
+                CheckBox l_TopCkBox = (CheckBox)l_List.Controls.Find("sysCheckBox_Top", true)[0];
+                WaitFor(() => l_Grid.RowCount == 47);
+                l_TopCkBox.Checked = true;
+                Assert.All(l_Grid.Rows.Cast<DataGridViewRow>(), p_Row => Assert.Equal(true, p_Row.Cells["Select All"].Value));
                 Assert.True(p_Node.Checked);
 
-                l_List.ItemsGrid.Rows[5].Cells["Select All"].Value = false;
-                Assert.False(l_List.TopCkBox.Checked);
-                Assert.Equal(46, l_List.ItemsGrid.Rows.Cast<DataGridViewRow>().Count(p_Row => true.Equals(p_Row.Cells["Select All"].Value)));
+                l_Grid.Rows[5].Cells["Select All"].Value = false;
+                Assert.False(l_TopCkBox.Checked);
+                Assert.Equal(46, l_Grid.Rows.Cast<DataGridViewRow>().Count(p_Row => true.Equals(p_Row.Cells["Select All"].Value)));
             });
         }
 
@@ -72,10 +75,10 @@ namespace OutlookToPDF.Tests
         {
             WithFolder(ENRON, "Systems", (p_View, p_Node) =>
             {
-                ChooseRow(View<MailsViewUserControl>("MailsViewUserControl").ItemsGrid, "Subject", "eRequest");
+                ChooseRow(UiTestHelper.Grid(View<MailsViewUserControl>("MailsViewUserControl")), "Subject", "eRequest");
                 SysMailPreviewTabControl l_Preview = View<SysMailPreviewTabControl>("MailViewUserControl");
-                Assert.Equal(1, l_Preview.DetailPanel.AttachmentCount);
-                byte[] l_Data = l_Preview.DetailPanel.FetchAttachmentData(0);
+                Assert.Single(UiTestHelper.Descendants(l_Preview).OfType<ListBox>().Single().Items);
+                byte[] l_Data = UiTestHelper.Descendants(l_Preview).OfType<SysPreviewControls.UserControls.ItemDetailPanel>().Single().FetchAttachmentData(0);
                 Assert.Equal(93696, l_Data.Length);
                 Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, l_Data.Take(4));
             });
@@ -87,11 +90,11 @@ namespace OutlookToPDF.Tests
             WithFolder(OST, "Calendar", (p_View, p_Node) =>
             {
                 const string SUBJECT = "repeats every monday for 10 weeks";
-                DataGridView l_Grid = View<CalendarsViewUserControl>("CalendarsViewUserControl").ItemsGrid;
+                DataGridView l_Grid = UiTestHelper.Grid(View<CalendarsViewUserControl>("CalendarsViewUserControl"));
                 int l_iRow = ChooseRow(l_Grid, "Subject", SUBJECT);
                 DetailCalendarView l_Detail = View<DetailCalendarView>("CalendarViewUserControl");
-                Assert.Equal(SUBJECT, l_Detail.DetailPanel.GetText("Subject:"));
-                string l_strStart = l_Detail.DetailPanel.GetText("Start:");
+                Assert.Equal(SUBJECT, UiTestHelper.Field(l_Detail, "Subject:"));
+                string l_strStart = UiTestHelper.Field(l_Detail, "Start:");
                 Assert.Equal(l_Grid.Rows[l_iRow].Cells["Start"].Value, l_strStart);
                 Assert.Equal(new DateTime(2021, 8, 9, 17, 0, 0, DateTimeKind.Utc), DateTime.Parse(l_strStart).ToUniversalTime());
             });

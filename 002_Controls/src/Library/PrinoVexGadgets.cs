@@ -76,13 +76,5 @@ namespace PrinoVex.Gadgets
                     this.AcceptButton = l_btnChoice;
             }
         }
-
-        /// <summary>
-        /// The message the alert shows
-        /// </summary>
-        public string Message
-        {
-            get { return m_lblMessage.Text; }
-        }
     }
 }

@@ -32,27 +32,35 @@ namespace RalneLio.Tools.OutlookComponent
         }
 
         /// <summary>
-        /// Opens a web page in the default browser; false (and logged) when none could open it
+        /// Opens a web page in the default browser, through the desktop's opener xdg-open where the shell
+        /// cannot open it; logged when none could
         /// </summary>
         /// <param name="p_Url">address of the page</param>
-        internal bool OpenWebsite(string p_Url)
+        internal void OpenWebsite(string p_Url)
         {
             try
             {
                 if (string.IsNullOrEmpty(p_Url))
                 {
                     m_LogObj.LogError(CLASS_NAME, "OpenWebsite", "No address to open");
-                    return false;
+                    return;
                 }
-                using (Process.Start(new ProcessStartInfo(p_Url) { UseShellExecute = true }))
+                try
                 {
+                    using (Process.Start(new ProcessStartInfo(p_Url) { UseShellExecute = true }))
+                    {
+                    }
                 }
-                return true;
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    using (Process.Start(new ProcessStartInfo("xdg-open", p_Url) { UseShellExecute = false }))
+                    {
+                    }
+                }
             }
             catch (Exception ex)
             {
                 m_LogObj.LogError(CLASS_NAME, "OpenWebsite", ex);
-                return false;
             }
         }
 

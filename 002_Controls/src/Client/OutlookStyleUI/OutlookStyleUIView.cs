@@ -462,7 +462,7 @@ namespace RalneLio.Tools.OutlookComponent
                 m_PresenterObj.InitializeControlLabelsFromResourceFile();
                 toolStrpMnuItem_ExportItem.Text = Common.Message.RIGHT_CLK_EXPORT_OPTION;
                 if (!string.IsNullOrEmpty(Common.Strings.Product))
-                    this.Text = Common.Strings.Product + " " + Common.Strings.Version;
+                    this.Text = Common.Strings.Company + " " + Common.Strings.Product + " " + Common.Strings.Version;
                 ShowPanel(m_NavPanels[0]);
             }
             catch (Exception ex)
@@ -506,6 +506,7 @@ namespace RalneLio.Tools.OutlookComponent
                 string[] l_ViewNames = GetViewNames(((Folder)l_Info.Fldr).m_FolderType);
                 m_NavigatorObj.OutlookStyleUIObj_NavigationPanelClicked(l_ViewNames, true);
                 m_ShownFolderNode = e.Node;
+                m_PresenterObj.StoreCkBoxValue(l_ViewNames[0], e.Node.Checked);
                 m_PresenterObj.GetFolderItems(l_Info);
             }
             catch (Exception ex)

@@ -35,7 +35,7 @@ namespace RalneLio.Tools.OutlookComponent
             InitializeComponent();
             try
             {
-                string l_strProduct = ConfigurationManager.AppSettings["Product"];
+                string l_strProduct = (ConfigurationManager.AppSettings["Company"] + " " + ConfigurationManager.AppSettings["Product"]).Trim();
                 sysLabel_Product.Text = string.IsNullOrEmpty(l_strProduct) ? DEFAULT_PRODUCT : l_strProduct;
             }
             catch (Exception ex)

@@ -37,6 +37,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
         private static readonly Image s_NoImage = new Bitmap(1, 1);
         private readonly ExceptionLogger m_LogObj = new ExceptionLogger(CLASS_NAME);
         private DataTable m_Table;
+        private bool? m_StoredCkBoxValue;
         private object m_LastTag;
         private bool m_Refreshing;
         private DataGridView sysDataGridView_Items;
@@ -93,34 +94,34 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
         }
         #endregion
 
-        #region Internal Properties
-        /// <summary>The grid of the rows</summary>
-        internal DataGridView ItemsGrid => sysDataGridView_Items;
-
-        /// <summary>The check box that checks every row</summary>
-        internal CheckBox TopCkBox => sysCheckBox_Top;
-        #endregion
-
         #region Public Methods
         /// <summary>
-        /// Shows the rows of a folder's table (null shows none) with the top check box state the table keeps
+        /// Shows the rows of a folder's table (null shows none) with the top check box state the table keeps,
+        /// or the one stored for it: a stored check checks every row
         /// </summary>
         public void AssignDataTable(DataTable p_Table) => RunOnUi("AssignDataTable", () =>
         {
             m_Table = p_Table;
             m_LastTag = null;
+            if (m_Table != null && m_StoredCkBoxValue.HasValue)
+            {
+                if (m_StoredCkBoxValue.Value)
+                    CheckAllRows(true);
+                else
+                    SetTopState(false);
+                m_StoredCkBoxValue = null;
+            }
             RefreshRows(true);
             SetTopCkBox(GetTopState());
         });
 
         /// <summary>
-        /// Shows the top check box of the shown folder as p_Checked, which the folder keeps as its top check
-        /// box state; its rows stay as they are (rows added while it is checked come checked)
+        /// Stores p_Checked as the top check box state of the next folder table shown (checked: all its rows,
+        /// and those added later, come checked; unchecked: its rows stay as they are)
         /// </summary>
         public void StoreCkBoxValue(bool p_Checked) => RunOnUi("StoreCkBoxValue", () =>
         {
-            SetTopState(p_Checked);
-            SetTopCkBox(p_Checked);
+            m_StoredCkBoxValue = p_Checked;
         });
 
         /// <summary>
@@ -273,7 +274,10 @@ namespace GalneVan.Widgets.SysMessagingPreviewList
             bool l_Checked = true.Equals(e.Value) || CheckState.Checked.Equals(e.Value);
             l_Row[SELECT_COLUMN] = l_Checked;
             if (!l_Checked && sysCheckBox_Top.Checked)
-                StoreCkBoxValue(false);
+            {
+                SetTopState(false);
+                SetTopCkBox(false);
+            }
         });
 
         /// <summary>A row's check box was clicked or toggled: the edit ends at once, which pushes the value</summary>

@@ -39,11 +39,6 @@ namespace SysPreviewControls.UserControls
         }
         #endregion
 
-        #region Internal Properties
-        /// <summary>The fields, body and attachments shown</summary>
-        internal ItemDetailPanel DetailPanel => sysItemDetailPanel;
-        #endregion
-
         #region Public Methods
         /// <summary>Empties the view</summary>
         public void ClearValues() => UiCall.Run(this, m_LogObj, CLASS_NAME, "ClearValues", sysItemDetailPanel.ClearValues);

@@ -123,19 +123,6 @@ namespace SysPreviewControls.UserControls
             ShowValues(m_Labels, new object[0], null, null);
         }
 
-        /// <summary>The text shown for the field labelled p_Label (null when there is no such field)</summary>
-        internal string GetText(string p_Label)
-        {
-            int l_iField = Array.IndexOf(m_Labels, p_Label);
-            return l_iField < 0 ? null : m_Values[l_iField].Text;
-        }
-
-        /// <summary>The body shown</summary>
-        internal string BodyText => sysTextBox_Body.Text;
-
-        /// <summary>Number of attachments listed</summary>
-        internal int AttachmentCount => m_Attachments.Count;
-
         /// <summary>Fetches the data of the listed attachment p_iIndex (null when it cannot be read)</summary>
         internal byte[] FetchAttachmentData(int p_iIndex)
         {

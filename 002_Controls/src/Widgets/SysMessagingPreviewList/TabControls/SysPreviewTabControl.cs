@@ -130,11 +130,6 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabControls
         }
         #endregion
 
-        #region Internal Properties
-        /// <summary>The fields, body and attachments shown</summary>
-        internal ItemDetailPanel DetailPanel => sysItemDetailPanel;
-        #endregion
-
         #region Public Methods
         /// <summary>
         /// Shows the mail p_Item; anything else (null) empties the preview and shows the home image (before
