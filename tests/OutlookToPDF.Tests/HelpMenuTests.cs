@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using RalneLio.Tools.OutlookComponent;
@@ -63,9 +62,9 @@ namespace OutlookToPDF.Tests
                     {
                         l_View.Show();
                         Assert.Equal(new[] { string.Join(Environment.NewLine, "Outlook To PDF Converter", "Version 2.0", "PrinoVex") },
-                            DialogTests.Alerts(Item(l_View, "aboutUsToolStripMenuItem").PerformClick));
-                        Item(l_View, "helpContentsToolStripMenuItem").PerformClick();
-                        Item(l_View, "toolStrpBtn_Buy").PerformClick();
+                            DialogTests.Alerts(MainWindowTests.Item(l_View, "aboutUsToolStripMenuItem").PerformClick));
+                        MainWindowTests.Item(l_View, "helpContentsToolStripMenuItem").PerformClick();
+                        MainWindowTests.Item(l_View, "toolStrpBtn_Buy").PerformClick();
                     }
                 });
                 for (DateTime l_End = DateTime.Now.AddSeconds(20); !File.Exists(l_Opened) || File.ReadAllLines(l_Opened).Length < 2; Thread.Sleep(100))
@@ -76,11 +75,6 @@ namespace OutlookToPDF.Tests
             {
                 Environment.SetEnvironmentVariable("PATH", l_Path);
             }
-        }
-
-        private static ToolStripItem Item(OutlookStyleUIView p_View, string p_strName)
-        {
-            return (ToolStripItem)typeof(OutlookStyleUIView).GetField(p_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p_View);
         }
     }
 }

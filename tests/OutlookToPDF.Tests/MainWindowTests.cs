@@ -192,7 +192,7 @@ namespace OutlookToPDF.Tests
             });
         }
 
-        private static ToolStripItem Item(Form p_View, string p_strName)
+        internal static ToolStripItem Item(Form p_View, string p_strName)
         {
             return p_View.Controls.OfType<ToolStrip>().SelectMany(p_Strip => Items(p_Strip.Items)).First(p_Item => p_Item.Name == p_strName);
         }
