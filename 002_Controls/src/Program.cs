@@ -51,6 +51,8 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     blnResult = true;
                 }
+                foreach (Process l_Process in processList)
+                    l_Process.Dispose();
             }
             catch (Exception ex)
             {
@@ -66,13 +68,16 @@ namespace RalneLio.Tools.OutlookComponent
         /// </summary>
         private static int CountMonoInstances(string p_ProcessName)
         {
-            int l_Count = 0;
+            int l_Count = 0, l_CurrentId;
+            using (Process l_Current = Process.GetCurrentProcess())
+                l_CurrentId = l_Current.Id;
             foreach (Process l_Process in Process.GetProcessesByName("mono-sgen"))
             {
                 string l_CmdLineFile = "/proc/" + l_Process.Id + "/cmdline";
-                if (l_Process.Id != Process.GetCurrentProcess().Id && System.IO.File.Exists(l_CmdLineFile)
+                if (l_Process.Id != l_CurrentId && System.IO.File.Exists(l_CmdLineFile)
                     && System.IO.File.ReadAllText(l_CmdLineFile).Contains(p_ProcessName + ".exe"))
                     l_Count++;
+                l_Process.Dispose();
             }
             return l_Count;
         }

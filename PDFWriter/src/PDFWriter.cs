@@ -90,7 +90,8 @@ namespace TORTEZA.Writer.PDFWriter
 
         /// <summary>
         /// Writes the item as DestinationFileNameWithoutExtension.pdf into DestinationFolderPath,
-        /// adding (1), (2)... rather than overwriting an earlier file
+        /// adding (1), (2)... rather than overwriting an earlier file; a file that cannot be written
+        /// is logged and its error thrown on to the caller
         /// </summary>
         /// <param name="p_objFolder">Folder of the item</param>
         /// <param name="p_objParams">Item, destination and watermark</param>
@@ -108,6 +109,7 @@ namespace TORTEZA.Writer.PDFWriter
             catch (Exception ex)
             {
                 m_objLogFile.LogError(CLASS_NAME, "AddItem", ex);
+                throw;
             }
         }
         #endregion

@@ -146,6 +146,27 @@ namespace OutlookToPDF.Tests
             });
         }
 
+        [Fact]
+        public void ACheckedFolderIsExportedAsPdfsAndADestinationThatCannotBeWrittenIsReportedAsAFailure()
+        {
+            WithWindow(true, p_View =>
+            {
+                FolderNode(Tree(p_View, "sysTreeView_Mails"), "Systems").Checked = true;
+                string l_strDest = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Export_" + Guid.NewGuid().ToString("N"))).FullName;
+                try
+                {
+                    Assert.Equal(new[] { Common.Message.EXPORT_COMPLETE }, Export(p_View, l_strDest));
+                    Assert.Equal(7, Directory.GetFiles(Path.Combine(l_strDest, "Top of Personal Folders", "lokay-m", "MLOKAY (Non-Privileged)", "Systems"), "*.pdf").Length);
+                }
+                finally
+                {
+                    Directory.Delete(l_strDest, true);
+                }
+                // a folder that takes no new files or folders, whoever asks
+                Assert.Equal(new[] { Common.Message.EXPORT_FAILED }, Export(p_View, "/proc"));
+            });
+        }
+
         #region Private Methods
         /// <summary>
         /// Shows the main window on a fresh ViewManager, adds enron.pst through File > Add File as the user
@@ -190,6 +211,38 @@ namespace OutlookToPDF.Tests
                     l_View.Dispose();
                 }
             });
+        }
+
+        /// <summary>
+        /// Clicks Export, gives the export options the destination and clicks their Export; returns the
+        /// messages of the alerts shown until the export ended, each answered OK
+        /// </summary>
+        private static List<string> Export(OutlookStyleUIView p_View, string p_strDest)
+        {
+            List<string> l_Alerts = new List<string>();
+            Form l_Clicked = null;
+            using (System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                l_Timer.Tick += (s, e) =>
+                {
+                    foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(p_Form => p_Form.Visible).ToList())
+                        if (l_Form is ExportOptionView l_Options && l_Options != l_Clicked)
+                        {
+                            l_Clicked = l_Options;
+                            l_Options.Controls.Find("sysTextBox_DestPath", true)[0].Text = p_strDest;
+                            // clicked after the tick: the alerts that Export may show must not block the timer
+                            l_Options.BeginInvoke((Action)((Button)l_Options.Controls.Find("sysButton_Export", true)[0]).PerformClick);
+                        }
+                        else if (l_Form is AlertForm l_Alert)
+                        {
+                            l_Alerts.Add(UiTestHelper.AlertMessage(l_Alert));
+                            l_Alert.DialogResult = DialogResult.OK;
+                        }
+                };
+                l_Timer.Start();
+                Item(p_View, "toolStripBtn_Export").PerformClick();
+            }
+            return l_Alerts;
         }
 
         internal static ToolStripItem Item(Form p_View, string p_strName)

@@ -412,6 +412,10 @@ namespace RalneLio.Tools.OutlookComponent
                         {
                             imageIn.Save(ms, ImageFormat.Tiff);
                         }
+                        else
+                        {
+                            imageIn.Save(ms, ImageFormat.Png);
+                        }
 
                         return ms.ToArray();
                     }

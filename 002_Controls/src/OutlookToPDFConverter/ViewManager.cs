@@ -50,6 +50,7 @@ namespace RalneLio.Tools.OutlookComponent
         internal static Dictionary<string, ArrayList> m_SelectedMailFolders;
         internal static bool ExportFlag = false;
         internal static bool m_ExpStopFlag;
+        internal static bool m_ExpErrorFlag;
         internal static bool m_MailFolderSelected = false;
 
         static ViewManager()

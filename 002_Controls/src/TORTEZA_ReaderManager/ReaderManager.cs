@@ -18,10 +18,10 @@ namespace TORTEZA.ReaderManager
         #region Constructor
         public ReaderManager()
         {
-            m_objLogFile = LogManager.GetLogger("ReaderManager");
-            m_objLogFile.Info("ReaderManager() -> ");
             // Configure log4net
             log4net.Config.XmlConfigurator.Configure();
+            m_objLogFile = LogManager.GetLogger("ReaderManager");
+            m_objLogFile.Info("ReaderManager() -> ");
         }
         #endregion // End Constructor
 
@@ -79,7 +79,16 @@ namespace TORTEZA.ReaderManager
             if (l_objAssembly == null)
                 return null;
 
-            Type[] asmTypes = l_objAssembly.GetTypes();
+            Type[] asmTypes = null;
+            try
+            {
+                asmTypes = l_objAssembly.GetTypes();
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
+                return null;
+            }
 
             foreach (Type type in asmTypes)
             {

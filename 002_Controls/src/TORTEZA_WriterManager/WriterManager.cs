@@ -25,10 +25,10 @@ namespace TORTEZA.WriterManager
         /// </summary>
         public WriterManager()
         {
-            m_objLogFile = LogManager.GetLogger(CLASS_NAME);
-            m_objLogFile.Info("WriterManager() -> ");
             // Configure log4net
             log4net.Config.XmlConfigurator.Configure();
+            m_objLogFile = LogManager.GetLogger(CLASS_NAME);
+            m_objLogFile.Info("WriterManager() -> ");
         }
 
         #endregion // End Constructor
@@ -104,9 +104,9 @@ namespace TORTEZA.WriterManager
             {
                 asmTypes = l_objAssembly.GetTypes();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
             }
 
             if (asmTypes == null)

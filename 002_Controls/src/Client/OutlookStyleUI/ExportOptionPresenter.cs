@@ -97,14 +97,14 @@ namespace RalneLio.Tools.OutlookComponent
                            Choice.OK, IconType.Warning);
                         return;
                     }
-                    else if (Path.GetExtension(m_ExpOptViewObj.DestPath) != ".pst")
+                    else if (Path.GetExtension(m_ExpOptViewObj.DestPath).ToLower() != ".pst")
                     {
                         Util.ShowAlert(Strings.Company, Strings.Company + " " + Strings.Product, Common.Message.PROVIDE_PROPER_DEST_PST_FILE,
                           Choice.OK, IconType.Warning);
                         return;
                     }
                 }
-                if (!Directory.Exists(Path.GetDirectoryName(m_ExpOptViewObj.DestPath)))
+                if (!Directory.Exists(Path.GetDirectoryName(m_ExpOptViewObj.DestPath) ?? m_ExpOptViewObj.DestPath))
                 {
                     Util.ShowAlert(Strings.Company, Strings.Company + " " + Strings.Product, Common.Message.DEST_DIR_DOES_NOT_EXITS,
                        Choice.OK, IconType.Warning);
@@ -147,6 +147,7 @@ namespace RalneLio.Tools.OutlookComponent
                         m_ExpOptViewObj.sysTextBoxText = ofd.FileName;
                         m_ExpOptViewObj.DestPath = ofd.FileName;
                     }
+                    ofd.Dispose();
                 }
                 else
                 {

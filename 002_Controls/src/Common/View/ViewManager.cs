@@ -130,7 +130,7 @@ namespace RalneLio.Tools.OutlookComponent
                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                 {
                                     if (l_FolderObj.m_FolderType != FolderType.Microsoft_Outlook_inbox
-                                       && l_FolderObj.m_FolderType != FolderType.Microsoft_Outlook_inbox)
+                                       && l_FolderObj.m_FolderType != FolderType.Microsoft_Outlook_outbox)
                                     {
                                         continue;
                                     }
@@ -249,6 +249,7 @@ namespace RalneLio.Tools.OutlookComponent
                             //Skip the current folder.
 
                             LogObj.LogError(CLASS_NAME, "ExportFoldersin foreach", Ex);
+                            m_ExpErrorFlag = true;
                             continue;
 
                         }
@@ -260,6 +261,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception Ex)
             {
                 LogObj.LogError(CLASS_NAME, "ExportFolders", Ex);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -315,6 +317,7 @@ namespace RalneLio.Tools.OutlookComponent
             {
 
                 LogObj.LogError(CLASS_NAME, "ExportItem", e);
+                m_ExpErrorFlag = true;
             }
         }
 

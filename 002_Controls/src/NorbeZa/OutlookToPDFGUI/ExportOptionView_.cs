@@ -751,6 +751,7 @@ namespace RalneLio.Tools.OutlookComponent
             bool MailsAreThereInTreeViewToExport = false;
             try
             {
+                m_FolderSelected = false;
                 foreach (TreeNode tn in sysTreeView_FolderList.Nodes)
                 {
 

@@ -322,6 +322,7 @@ namespace RalneLio.Tools.OutlookComponent
             {
                 AddFileView _AddFileWin = new AddFileView();
                 _AddFileWin.ShowDialog();
+                _AddFileWin.Dispose();
                 if (!_AddFileWin.AddFileCanceled)
                 {
                     OutlookStyleUIObj.toolStrpBtn_CloseEnable = true;
@@ -445,6 +446,7 @@ namespace RalneLio.Tools.OutlookComponent
                         LogObj.LogError(CLASS_NAME, "ReadAppSettings", ex);
                     }
                 }
+                isCreate = Directory.Exists(_strAppDirPath) && Directory.Exists(UserInput.TempFolderPath);
             }
 
             catch (Exception exp)
@@ -601,6 +603,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                 if (null != p_Item)
                     _ExpInfo.ExportItem = p_Item;
+                _ExpView.Dispose();
 
                 m_ExpProgressObj = new ExportProgressView();
                 m_ExpProgressObj.eExportStopBtnClicked += new ExportProgressView.ExportStopBtnClicked(m_ExpProgressObj_eExportStopBtnClicked);
@@ -728,7 +731,9 @@ namespace RalneLio.Tools.OutlookComponent
                 m_ExpProgressObj.Dispose();
                 m_ExpProgressObj = null;
 
-                if (!_bStop)
+                if (!_bStop && ViewManager.m_ExpErrorFlag)
+                    OutlookStyleUIObj.ShowMessage(Common.Message.EXPORT_FAILED, Choice.OK, IconType.Error);
+                else if (!_bStop)
                     OutlookStyleUIObj.ShowMessage(Common.Message.EXPORT_COMPLETE, Choice.OK, IconType.Information);
             }
 
@@ -753,6 +758,7 @@ namespace RalneLio.Tools.OutlookComponent
             {
                 
                 LogObj.LogError(CLASS_NAME, "ExportBakGrndWorkr_DoWork", ex);
+                ViewManager.m_ExpErrorFlag = true;
             }
         }
 

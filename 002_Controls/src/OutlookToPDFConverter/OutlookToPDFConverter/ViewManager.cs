@@ -88,6 +88,7 @@ namespace RalneLio.Tools.OutlookComponent
                     catch (Exception exc)
                     {
                         LogObj.LogError(CLASS_NAME, "ExportMail", exc);
+                        m_ExpErrorFlag = true;
                         return;
                     }
                 }
@@ -127,6 +128,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportMail", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -167,6 +169,9 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
+                if (null == f_CalObj)
+                    return;
+
                 NewWriterParams.objGenericMsgItem = f_CalObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
@@ -180,6 +185,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportCalender", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -220,6 +226,9 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
+                if (null == f_ContactObj)
+                    return;
+
                 NewWriterParams.objGenericMsgItem = f_ContactObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
@@ -233,6 +242,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportContact", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -273,6 +283,9 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
+                if (null == f_DistListObj)
+                    return;
+
                 NewWriterParams.objGenericMsgItem = f_DistListObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
@@ -286,6 +299,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportContact", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -326,6 +340,9 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
+                if (null == f_NoteObj)
+                    return;
+
                 NewWriterParams.objGenericMsgItem = f_NoteObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
@@ -339,6 +356,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportNote", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -379,6 +397,9 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
+                if (null == f_TaskObj)
+                    return;
+
                 NewWriterParams.objGenericMsgItem = f_TaskObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
@@ -392,6 +413,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportNote", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -432,6 +454,9 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
+                if (null == f_JournalObj)
+                    return;
+
                 NewWriterParams.objGenericMsgItem = f_JournalObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
@@ -445,6 +470,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportNote", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -487,6 +513,7 @@ namespace RalneLio.Tools.OutlookComponent
                 switch (f_FolderObj.m_FolderType)
                 {
                     case FolderType.Microsoft_Outlook_inbox:
+                    case FolderType.Microsoft_Outlook_outbox:
                         MailID MailIdObj = (MailID)ExportItmObj;
                         ExportMail(MailIdObj, f_FolderObj, p_ExpInfoObj);
                         break;
@@ -523,6 +550,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportSingleItem", exc);
+                m_ExpErrorFlag = true;
             }
         }
 
@@ -696,6 +724,7 @@ namespace RalneLio.Tools.OutlookComponent
             catch (Exception exc)
             {
                 LogObj.LogError(CLASS_NAME, "ExportAllSelectedItems", exc);
+                m_ExpErrorFlag = true;
             }
         }
     }

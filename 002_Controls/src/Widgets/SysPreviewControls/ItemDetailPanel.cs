@@ -132,11 +132,17 @@ namespace SysPreviewControls.UserControls
         #endregion
 
         #region Private Methods
-        /// <summary>A row per label: the label in bold, the value as read-only text</summary>
+        /// <summary>A row per label: the label in bold, the value as read-only text (the old rows and their fonts are disposed)</summary>
         private void SetLabels(string[] p_Labels)
         {
             if (((IStructuralEquatable)m_Labels).Equals(p_Labels, StructuralComparisons.StructuralEqualityComparer))
                 return;
+            foreach (Control l_Old in new ArrayList(sysPanel_Fields.Controls))
+            {
+                if (l_Old is Label)
+                    l_Old.Font.Dispose();
+                l_Old.Dispose();
+            }
             sysPanel_Fields.Controls.Clear();
             m_Labels = p_Labels;
             m_Values = new TextBox[p_Labels.Length];

@@ -571,6 +571,8 @@ namespace TORTEZA.SysReader2Helper
                     GenericMessageItem l_objItem = null;
                     lock (m_objLock)
                     {
+                        if (m_File == IntPtr.Zero)
+                            break;
                         IntPtr l_Message;
                         if (LibPff.libpff_folder_get_sub_message(l_Folder, l_iIndex, out l_Message, IntPtr.Zero) == 1)
                         {

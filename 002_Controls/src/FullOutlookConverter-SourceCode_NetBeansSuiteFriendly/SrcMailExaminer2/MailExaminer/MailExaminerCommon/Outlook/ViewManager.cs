@@ -237,7 +237,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              ReadmailOpenEnvelopeBitMap,
                                              ClosedEnvelopeBitMap,
                                              "", 
-                                             string.Empty,
+                                             objMail.Subject,
                                              string.Empty,
                                              string.Empty,
                                              "",
@@ -261,7 +261,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              Common.BitMapCalendatImg,
                                              ApptClosedEnvelopeBitMap ,
                                              "",
-                                             string.Empty,
+                                             objAppt.Subject,
                                              string.Empty,
                                              string.Empty,
                                              "",
@@ -285,7 +285,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              Common.BitMapContactImg,
                                              ContactClosedEnvelopeBitMap,
                                              "",
-                                             string.Empty,
+                                             objContact.Subject,
                                              string.Empty,
                                              string.Empty,
                                              "",
@@ -310,7 +310,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              Common.BitMapDistListImg,
                                              DistListClosedEnvelopeBitMap,
                                              "",
-                                             string.Empty,
+                                             objDistList.Subject,
                                              string.Empty,
                                              string.Empty,
                                              "",
@@ -334,7 +334,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              Common.BitMapNoteImg,
                                              NoteClosedEnvelopeBitMap,
                                              "",
-                                             string.Empty,
+                                             objNote.Subject,
                                              string.Empty,
                                              string.Empty,
                                              "",
@@ -358,7 +358,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              Common.BitMapTaskImg,
                                              TaskClosedEnvelopeBitMap,
                                              "",
-                                             string.Empty,
+                                             objTask.Subject,
                                              string.Empty,
                                              string.Empty,
                                              "",
@@ -610,7 +610,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              objMail.Subject,
                                              Convert.ToString(objMail.CreationTime),
                                              objMail.Categories ,
-                                             string.Empty,
+                                             objMail.m_objMail_ID,
                                              "Mail"
                                            );
 
@@ -627,7 +627,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              objAppt.Subject,
                                              Convert.ToString(objAppt.CreationTime),
                                              objAppt.Categories,
-                                             string.Empty ,
+                                             objAppt.Appointment_ID,
                                              "Calendar"
                                            );
 
@@ -643,7 +643,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              objContact.Subject,
                                              Convert.ToString(objContact.CreationTime),
                                              objContact.Categories,
-                                             string.Empty,
+                                             objContact.Contact_ID,
                                              "Contact"
                                            );
 
@@ -660,7 +660,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              objDistList.Subject,
                                              Convert.ToString(objDistList.CreationTime),
                                              objDistList.Categories,
-                                             string.Empty,
+                                             objDistList.DistList_ID,
                                              "DistList"
                                            );
 
@@ -692,7 +692,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              objTask.Subject,
                                              Convert.ToString(objTask.CreationTime),
                                              objTask.Categories,
-                                             string.Empty,
+                                             objTask.Task_ID,
                                              "Task"
                                            );
                 }
@@ -707,7 +707,7 @@ namespace RalneLio.Tools.OutlookComponent
                                              objJournal.Subject,
                                              Convert.ToString(objJournal.CreationTime),
                                              objJournal.Categories,
-                                             string.Empty,
+                                             objJournal.Journal_ID,
                                              "Journal"
                                            );
 

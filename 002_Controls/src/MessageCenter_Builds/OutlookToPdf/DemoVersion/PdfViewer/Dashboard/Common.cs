@@ -128,6 +128,7 @@ namespace RalneLio.Tools.OutlookComponent
             internal static string FILE_ALREADY_ADDED => ClassObjects.ResourceStrManager.GetString("FILE_ALREADY_ADDED", Strings.AppLanguage);
             internal static string SCAN_COMPLETE => ClassObjects.ResourceStrManager.GetString("SCAN_COMPLETE", Strings.AppLanguage);
             internal static string EXPORT_COMPLETE => ClassObjects.ResourceStrManager.GetString("EXPORT_COMPLETE", Strings.AppLanguage);
+            internal static string EXPORT_FAILED => ClassObjects.ResourceStrManager.GetString("EXPORT_FAILED", Strings.AppLanguage);
             internal static string SELECT_FILEPATH_EMPTY => ClassObjects.ResourceStrManager.GetString("SELECT_FILEPATH_EMPTY", Strings.AppLanguage);
             internal static string SELECT_FOLDERS_TO_EXPORT => ClassObjects.ResourceStrManager.GetString("SELECT_FOLDERS_TO_EXPORT", Strings.AppLanguage);
             internal static string ASK_SCAN_STOP => ClassObjects.ResourceStrManager.GetString("ASK_SCAN_STOP", Strings.AppLanguage);

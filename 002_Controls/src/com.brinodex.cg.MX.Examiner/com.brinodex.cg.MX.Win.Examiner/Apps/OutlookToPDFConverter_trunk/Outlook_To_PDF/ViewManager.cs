@@ -607,6 +607,7 @@ namespace RalneLio.Tools.OutlookComponent
       try
       {   
         ExpItmCnt = 0;
+        m_ExpErrorFlag = false;
         
         m_ExportType = p_ExpInfoObj.ExpAs;
 
@@ -649,6 +650,7 @@ namespace RalneLio.Tools.OutlookComponent
       catch (Exception _Exception)
       {
         LogObj.LogError(CLASS_NAME, "Export", _Exception);
+        m_ExpErrorFlag = true;
       }
     }
     #endregion
