@@ -219,30 +219,22 @@ namespace OutlookToPDF.Tests
         /// </summary>
         private static List<string> Export(OutlookStyleUIView p_View, string p_strDest)
         {
-            List<string> l_Alerts = new List<string>();
             Form l_Clicked = null;
             using (System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 })
             {
                 l_Timer.Tick += (s, e) =>
                 {
-                    foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(p_Form => p_Form.Visible).ToList())
-                        if (l_Form is ExportOptionView l_Options && l_Options != l_Clicked)
-                        {
-                            l_Clicked = l_Options;
-                            l_Options.Controls.Find("sysTextBox_DestPath", true)[0].Text = p_strDest;
-                            // clicked after the tick: the alerts that Export may show must not block the timer
-                            l_Options.BeginInvoke((Action)((Button)l_Options.Controls.Find("sysButton_Export", true)[0]).PerformClick);
-                        }
-                        else if (l_Form is AlertForm l_Alert)
-                        {
-                            l_Alerts.Add(UiTestHelper.AlertMessage(l_Alert));
-                            l_Alert.DialogResult = DialogResult.OK;
-                        }
+                    ExportOptionView l_Options = Application.OpenForms.OfType<ExportOptionView>().FirstOrDefault(p_Form => p_Form.Visible && p_Form != l_Clicked);
+                    if (l_Options == null)
+                        return;
+                    l_Clicked = l_Options;
+                    l_Options.Controls.Find("sysTextBox_DestPath", true)[0].Text = p_strDest;
+                    // clicked after the tick: the alerts that Export may show must not block the timer
+                    l_Options.BeginInvoke((Action)((Button)l_Options.Controls.Find("sysButton_Export", true)[0]).PerformClick);
                 };
                 l_Timer.Start();
-                Item(p_View, "toolStripBtn_Export").PerformClick();
+                return UiTestHelper.AnswerAlerts(DialogResult.OK, () => Item(p_View, "toolStripBtn_Export").PerformClick());
             }
-            return l_Alerts;
         }
 
         internal static ToolStripItem Item(Form p_View, string p_strName)
