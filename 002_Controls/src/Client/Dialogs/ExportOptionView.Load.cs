@@ -4,7 +4,7 @@ using Logger;
 namespace RalneLio.Tools.OutlookComponent
 {
     /// <summary>
-    /// Export options dialog: the part that holds its logger (the rest is in ExportOptionView_.cs)
+    /// Export options dialog: the part that holds its logger (the rest is in ExportOptionView.cs)
     /// </summary>
     public partial class ExportOptionView
     {
