@@ -60,7 +60,7 @@ namespace RalneLio.Tools.OutlookComponent
         private SysPanel sysPnl_Dest;
         private System.Windows.Forms.Label lblExportOption;
         private System.Windows.Forms.Label lblNamingConvention;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblDestinationPath;
         private System.Windows.Forms.Label lblSteps;
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPnl_ExpAs = new GalneVan.Tools.SysPanel.SysPanel();
             this.sysgroupBox_ExportAs = new GalneVan.Tools.SysButton.SysGroupBox();
             this.lblSteps = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblDestinationPath = new System.Windows.Forms.Label();
             this.lblNamingConvention = new System.Windows.Forms.Label();
             this.lblExportOption = new System.Windows.Forms.Label();
             this.sysRadioBtnPDF = new GalneVan.Tools.SysRadioButton.SysRadioButton();
@@ -158,7 +158,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPanel_Title.Location = new System.Drawing.Point(0, 0);
             this.sysPanel_Title.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanel_Title.Name = "sysPanel_Title";
-            this.sysPanel_Title.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanel_Title.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanel_Title.Size = new System.Drawing.Size(675, 25);
             this.sysPanel_Title.TabIndex = 0;
             // 
@@ -185,7 +185,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPanel_Bottom.Location = new System.Drawing.Point(0, 331);
             this.sysPanel_Bottom.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanel_Bottom.Name = "sysPanel_Bottom";
-            this.sysPanel_Bottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanel_Bottom.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanel_Bottom.Size = new System.Drawing.Size(675, 32);
             this.sysPanel_Bottom.TabIndex = 1;
             // 
@@ -228,7 +228,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPnlMainBody.Location = new System.Drawing.Point(0, 25);
             this.sysPnlMainBody.Margin = new System.Windows.Forms.Padding(0);
             this.sysPnlMainBody.Name = "sysPnlMainBody";
-            this.sysPnlMainBody.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPnlMainBody.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPnlMainBody.Size = new System.Drawing.Size(675, 306);
             this.sysPnlMainBody.TabIndex = 2;
             // 
@@ -241,7 +241,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPnl_FolderTree.IsCurledEdge = false;
             this.sysPnl_FolderTree.Location = new System.Drawing.Point(368, 0);
             this.sysPnl_FolderTree.Name = "sysPnl_FolderTree";
-            this.sysPnl_FolderTree.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPnl_FolderTree.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPnl_FolderTree.Size = new System.Drawing.Size(307, 306);
             this.sysPnl_FolderTree.TabIndex = 3;
             this.sysPnl_FolderTree.Visible = false;
@@ -287,7 +287,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPanel_Body.Location = new System.Drawing.Point(0, 0);
             this.sysPanel_Body.Margin = new System.Windows.Forms.Padding(0);
             this.sysPanel_Body.Name = "sysPanel_Body";
-            this.sysPanel_Body.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPanel_Body.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPanel_Body.Size = new System.Drawing.Size(368, 306);
             this.sysPanel_Body.TabIndex = 2;
             // 
@@ -317,14 +317,14 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPnl_ExpAs.Location = new System.Drawing.Point(0, 0);
             this.sysPnl_ExpAs.Margin = new System.Windows.Forms.Padding(0);
             this.sysPnl_ExpAs.Name = "sysPnl_ExpAs";
-            this.sysPnl_ExpAs.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPnl_ExpAs.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPnl_ExpAs.Size = new System.Drawing.Size(368, 150);
             this.sysPnl_ExpAs.TabIndex = 0;
             // 
             // sysgroupBox_ExportAs
             // 
             this.sysgroupBox_ExportAs.Controls.Add(this.lblSteps);
-            this.sysgroupBox_ExportAs.Controls.Add(this.label1);
+            this.sysgroupBox_ExportAs.Controls.Add(this.lblDestinationPath);
             this.sysgroupBox_ExportAs.Controls.Add(this.lblNamingConvention);
             this.sysgroupBox_ExportAs.Controls.Add(this.lblExportOption);
             this.sysgroupBox_ExportAs.Controls.Add(this.sysRadioBtnPDF);
@@ -351,14 +351,14 @@ namespace RalneLio.Tools.OutlookComponent
             this.lblSteps.TabIndex = 11;
             this.lblSteps.Text = "Steps to Export :";
             // 
-            // label1
+            // lblDestinationPath
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(11, 116);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(230, 13);
-            this.label1.TabIndex = 10;
-            this.label1.Text = "3) Select destination path to save PDF files.";
+            this.lblDestinationPath.AutoSize = true;
+            this.lblDestinationPath.Location = new System.Drawing.Point(11, 116);
+            this.lblDestinationPath.Name = "lblDestinationPath";
+            this.lblDestinationPath.Size = new System.Drawing.Size(230, 13);
+            this.lblDestinationPath.TabIndex = 10;
+            this.lblDestinationPath.Text = "3) Select destination path to save PDF files.";
             // 
             // lblNamingConvention
             // 
@@ -435,7 +435,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPnl_NamingConv.Location = new System.Drawing.Point(0, 150);
             this.sysPnl_NamingConv.Margin = new System.Windows.Forms.Padding(0);
             this.sysPnl_NamingConv.Name = "sysPnl_NamingConv";
-            this.sysPnl_NamingConv.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPnl_NamingConv.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPnl_NamingConv.Size = new System.Drawing.Size(368, 75);
             this.sysPnl_NamingConv.TabIndex = 1;
             // 
@@ -470,7 +470,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPnl_Dest.Location = new System.Drawing.Point(0, 225);
             this.sysPnl_Dest.Margin = new System.Windows.Forms.Padding(0);
             this.sysPnl_Dest.Name = "sysPnl_Dest";
-            this.sysPnl_Dest.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.MyEnum.Default;
+            this.sysPnl_Dest.PanelBorderColor = GalneVan.Tools.SysPanel.SysPanel.BorderColor.Default;
             this.sysPnl_Dest.Size = new System.Drawing.Size(368, 81);
             this.sysPnl_Dest.TabIndex = 2;
             // 

@@ -299,7 +299,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPanel_Navigation.Controls.Add(this.sysLabel_NavHeader);
             this.sysPanel_Navigation.Dock = DockStyle.Fill;
             this.sysPanel_Navigation.Name = "sysPanel_Navigation";
-            this.sysPanel_Navigation.PanelBorderColor = SysPanel.MyEnum.Default;
+            this.sysPanel_Navigation.PanelBorderColor = SysPanel.BorderColor.Default;
             // 
             // sysLabel_NavHeader
             // 
@@ -322,7 +322,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPanel_NavTrees.Controls.Add(this.sysTreeView_FolderList);
             this.sysPanel_NavTrees.Dock = DockStyle.Fill;
             this.sysPanel_NavTrees.Name = "sysPanel_NavTrees";
-            this.sysPanel_NavTrees.PanelBorderColor = SysPanel.MyEnum.Default;
+            this.sysPanel_NavTrees.PanelBorderColor = SysPanel.BorderColor.Default;
             // 
             // sysPanel_NavButtons
             // 
@@ -335,7 +335,7 @@ namespace RalneLio.Tools.OutlookComponent
             this.sysPanel_NavButtons.Controls.Add(this.sysBtn_NavMail);
             this.sysPanel_NavButtons.Dock = DockStyle.Bottom;
             this.sysPanel_NavButtons.Name = "sysPanel_NavButtons";
-            this.sysPanel_NavButtons.PanelBorderColor = SysPanel.MyEnum.Default;
+            this.sysPanel_NavButtons.PanelBorderColor = SysPanel.BorderColor.Default;
             this.sysPanel_NavButtons.Size = new Size(240, 7 * 30);
             // 
             // sysTreeView_Mails … sysTreeView_FolderList

@@ -21,20 +21,20 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     Mail objMail = (Mail)p_GenItem;
 
-                    Bitmap ClosedEnvelopeBitMap = null ;
-                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    Bitmap AttachBitMap = null ;
+                    Bitmap MailIconBitMap = null;
                     if (objMail.Attachments != null && objMail.Attachments.Count > 0)
-                        ClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        AttachBitMap = Common.BitMapAttachImg;
 
                     if (objMail.UnRead)
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                        MailIconBitMap = Common.BitMapUnReadMailImg;
                     else
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+                        MailIconBitMap = Common.BitMapReadMailImg;
 
                     p_DataTable.Rows.Add(
                                              false,
-                                             ReadmailOpenEnvelopeBitMap ,
-                                             ClosedEnvelopeBitMap,
+                                             MailIconBitMap ,
+                                             AttachBitMap,
                                              objMail.Subject,
                                              "",
                                              "",
@@ -51,16 +51,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     AppointmentItem objAppt = (AppointmentItem)p_GenItem;
 
-                    Bitmap ApptClosedEnvelopeBitMap = null;
+                    Bitmap ApptAttachBitMap = null;
                     if (objAppt.Attachments != null && objAppt.Attachments.Count > 0)
-                        ApptClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        ApptAttachBitMap = Common.BitMapAttachImg;
                     else
-                        ApptClosedEnvelopeBitMap = null;
+                        ApptAttachBitMap = null;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapCalendatImg,
-                                             ApptClosedEnvelopeBitMap ,
+                                             ApptAttachBitMap ,
                                              objAppt.Subject,
                                              objAppt.Location,
                                              Convert.ToString(objAppt.Start),
@@ -77,16 +77,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     ContactItem objContact = (ContactItem)p_GenItem;
 
-                    Bitmap ContactClosedEnvelopeBitMap = null;
+                    Bitmap ContactAttachBitMap = null;
                     if (objContact.Attachments != null && objContact.Attachments.Count > 0)
-                        ContactClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        ContactAttachBitMap = Common.BitMapAttachImg;
                     else
-                        ContactClosedEnvelopeBitMap = null;
+                        ContactAttachBitMap = null;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapContactImg,
-                                             ContactClosedEnvelopeBitMap,
+                                             ContactAttachBitMap,
                                              objContact.Subject,
                                              objContact.Location,
                                              "",
@@ -104,16 +104,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     DistListItem objDistList = (DistListItem)p_GenItem;
 
-                    Bitmap DistListClosedEnvelopeBitMap = null;
+                    Bitmap DistListAttachBitMap = null;
                     if (objDistList.Attachments != null && objDistList.Attachments.Count > 0)
-                        DistListClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        DistListAttachBitMap = Common.BitMapAttachImg;
                     else
-                        DistListClosedEnvelopeBitMap = null;
+                        DistListAttachBitMap = null;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapDistListImg,
-                                             DistListClosedEnvelopeBitMap,
+                                             DistListAttachBitMap,
                                              objDistList.Subject,
                                              objDistList.Location,
                                              "",
@@ -130,16 +130,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     NoteItem objNote = (NoteItem)p_GenItem;
 
-                    Bitmap NoteClosedEnvelopeBitMap = null;
+                    Bitmap NoteAttachBitMap = null;
                     if (objNote.Attachments != null && objNote.Attachments.Count > 0)
-                        NoteClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        NoteAttachBitMap = Common.BitMapAttachImg;
                     else
-                        NoteClosedEnvelopeBitMap = null;
+                        NoteAttachBitMap = null;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapNoteImg,
-                                             NoteClosedEnvelopeBitMap,
+                                             NoteAttachBitMap,
                                              objNote.Subject,
                                              string.Empty ,
                                              "",
@@ -156,16 +156,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     TaskItem objTask = (TaskItem)p_GenItem;
 
-                    Bitmap TaskClosedEnvelopeBitMap = null;
+                    Bitmap TaskAttachBitMap = null;
                     if (objTask.Attachments != null && objTask.Attachments.Count > 0)
-                        TaskClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        TaskAttachBitMap = Common.BitMapAttachImg;
                     else
-                        TaskClosedEnvelopeBitMap = null;
+                        TaskAttachBitMap = null;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapTaskImg,
-                                             TaskClosedEnvelopeBitMap,
+                                             TaskAttachBitMap,
                                              objTask.Subject,
                                              string.Empty,
                                              "",
@@ -182,16 +182,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     JournalItem objJournal = (JournalItem)p_GenItem;
 
-                    Bitmap JnlClosedEnvelopeBitMap = null;
+                    Bitmap JnlAttachBitMap = null;
                     if (objJournal.Attachments != null && objJournal.Attachments.Count > 0)
-                        JnlClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        JnlAttachBitMap = Common.BitMapAttachImg;
                     else
-                        JnlClosedEnvelopeBitMap = null;
+                        JnlAttachBitMap = null;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapJournalImg,
-                                             JnlClosedEnvelopeBitMap,
+                                             JnlAttachBitMap,
                                              objJournal.Subject,
                                              string.Empty,
                                              "",
@@ -222,20 +222,20 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     Mail objMail = (Mail)p_GenItem;
 
-                    Bitmap ClosedEnvelopeBitMap = null;
-                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    Bitmap AttachBitMap = null;
+                    Bitmap MailIconBitMap = null;
                     if (objMail.Attachments != null && objMail.Attachments.Count > 0)
-                       ClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                       AttachBitMap = Common.BitMapAttachImg;
 
                     if (objMail.UnRead)
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                        MailIconBitMap = Common.BitMapUnReadMailImg;
                     else
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+                        MailIconBitMap = Common.BitMapReadMailImg;
 
                     p_DataTable.Rows.Add(
                                              false,
-                                             ReadmailOpenEnvelopeBitMap,
-                                             ClosedEnvelopeBitMap,
+                                             MailIconBitMap,
+                                             AttachBitMap,
                                              "", 
                                              objMail.Subject,
                                              string.Empty,
@@ -252,14 +252,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     AppointmentItem objAppt = (AppointmentItem)p_GenItem;
 
-                    Bitmap ApptClosedEnvelopeBitMap = null;
+                    Bitmap ApptAttachBitMap = null;
                     if (objAppt.Attachments != null && objAppt.Attachments.Count > 0)
-                        ApptClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        ApptAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapCalendatImg,
-                                             ApptClosedEnvelopeBitMap ,
+                                             ApptAttachBitMap ,
                                              "",
                                              objAppt.Subject,
                                              string.Empty,
@@ -276,14 +276,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     ContactItem objContact = (ContactItem)p_GenItem;
 
-                    Bitmap ContactClosedEnvelopeBitMap = null;
+                    Bitmap ContactAttachBitMap = null;
                     if (objContact.Attachments != null && objContact.Attachments.Count > 0)
-                        ContactClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        ContactAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapContactImg,
-                                             ContactClosedEnvelopeBitMap,
+                                             ContactAttachBitMap,
                                              "",
                                              objContact.Subject,
                                              string.Empty,
@@ -301,14 +301,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     DistListItem objDistList = (DistListItem)p_GenItem;
 
-                    Bitmap DistListClosedEnvelopeBitMap = null;
+                    Bitmap DistListAttachBitMap = null;
                     if (objDistList.Attachments != null && objDistList.Attachments.Count > 0)
-                        DistListClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        DistListAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapDistListImg,
-                                             DistListClosedEnvelopeBitMap,
+                                             DistListAttachBitMap,
                                              "",
                                              objDistList.Subject,
                                              string.Empty,
@@ -325,14 +325,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     NoteItem objNote = (NoteItem)p_GenItem;
 
-                    Bitmap NoteClosedEnvelopeBitMap = null;
+                    Bitmap NoteAttachBitMap = null;
                     if (objNote.Attachments != null && objNote.Attachments.Count > 0)
-                        NoteClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        NoteAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapNoteImg,
-                                             NoteClosedEnvelopeBitMap,
+                                             NoteAttachBitMap,
                                              "",
                                              objNote.Subject,
                                              string.Empty,
@@ -349,14 +349,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     TaskItem objTask = (TaskItem)p_GenItem;
 
-                    Bitmap TaskClosedEnvelopeBitMap = null;
+                    Bitmap TaskAttachBitMap = null;
                     if (objTask.Attachments != null && objTask.Attachments.Count > 0)
-                        TaskClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        TaskAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapTaskImg,
-                                             TaskClosedEnvelopeBitMap,
+                                             TaskAttachBitMap,
                                              "",
                                              objTask.Subject,
                                              string.Empty,
@@ -372,14 +372,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     JournalItem objJournal = (JournalItem)p_GenItem;
 
-                    Bitmap JnlClosedEnvelopeBitMap = null;
+                    Bitmap JnlAttachBitMap = null;
                     if (objJournal.Attachments != null && objJournal.Attachments.Count > 0)
-                        JnlClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        JnlAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapJournalImg,
-                                             JnlClosedEnvelopeBitMap,
+                                             JnlAttachBitMap,
                                              "",
                                              objJournal.Subject,
                                              Convert.ToString(objJournal.Start),
@@ -410,20 +410,20 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     Mail objMail = (Mail)p_GenItem;
 
-                    Bitmap ClosedEnvelopeBitMap = null;
-                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    Bitmap AttachBitMap = null;
+                    Bitmap MailIconBitMap = null;
                     if (objMail.Attachments != null && objMail.Attachments.Count > 0)
-                        ClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        AttachBitMap = Common.BitMapAttachImg;
 
                     if (objMail.UnRead)
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                        MailIconBitMap = Common.BitMapUnReadMailImg;
                     else
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+                        MailIconBitMap = Common.BitMapReadMailImg;
 
                     p_DataTable.Rows.Add(
                                              false,
-                                             ReadmailOpenEnvelopeBitMap,
-                                             ClosedEnvelopeBitMap,
+                                             MailIconBitMap,
+                                             AttachBitMap,
                                              objMail.Subject,
                                              string.Empty,
                                              string.Empty,
@@ -440,14 +440,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     AppointmentItem objAppt = (AppointmentItem)p_GenItem;
 
-                    Bitmap ApptClosedEnvelopeBitMap = null;
+                    Bitmap ApptAttachBitMap = null;
                     if (objAppt.Attachments != null && objAppt.Attachments.Count > 0)
-                        ApptClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        ApptAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapCalendatImg,
-                                             ApptClosedEnvelopeBitMap,
+                                             ApptAttachBitMap,
                                              objAppt.Subject,
                                              string.Empty,
                                              string.Empty,
@@ -464,14 +464,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     ContactItem objContact = (ContactItem)p_GenItem;
 
-                    Bitmap ContactClosedEnvelopeBitMap = null;
+                    Bitmap ContactAttachBitMap = null;
                     if (objContact.Attachments != null && objContact.Attachments.Count > 0)
-                        ContactClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        ContactAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapContactImg,
-                                             ContactClosedEnvelopeBitMap,
+                                             ContactAttachBitMap,
                                              objContact.Subject,
                                              string.Empty,
                                              string.Empty,
@@ -489,14 +489,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     DistListItem objDistList = (DistListItem)p_GenItem;
 
-                    Bitmap DistListClosedEnvelopeBitMap = null;
+                    Bitmap DistListAttachBitMap = null;
                     if (objDistList.Attachments != null && objDistList.Attachments.Count > 0)
-                        DistListClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        DistListAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapDistListImg,
-                                             DistListClosedEnvelopeBitMap,
+                                             DistListAttachBitMap,
                                              objDistList.Subject,
                                              string.Empty,
                                              string.Empty,
@@ -513,14 +513,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     NoteItem objNote = (NoteItem)p_GenItem;
 
-                    Bitmap NoteClosedEnvelopeBitMap = null;
+                    Bitmap NoteAttachBitMap = null;
                     if (objNote.Attachments != null && objNote.Attachments.Count > 0)
-                        NoteClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        NoteAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapNoteImg,
-                                             NoteClosedEnvelopeBitMap,
+                                             NoteAttachBitMap,
                                              objNote.Subject,
                                              string.Empty,
                                              string.Empty,
@@ -537,14 +537,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     TaskItem objTask = (TaskItem)p_GenItem;
 
-                    Bitmap TaskClosedEnvelopeBitMap = null;
+                    Bitmap TaskAttachBitMap = null;
                     if (objTask.Attachments != null && objTask.Attachments.Count > 0)
-                        TaskClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        TaskAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapTaskImg,
-                                             TaskClosedEnvelopeBitMap,
+                                             TaskAttachBitMap,
                                              objTask.Subject,
                                              objTask.Status ,
                                              Convert.ToString(objTask.DueDate),
@@ -560,14 +560,14 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     JournalItem objJournal = (JournalItem)p_GenItem;
 
-                    Bitmap JnlClosedEnvelopeBitMap = null;
+                    Bitmap JnlAttachBitMap = null;
                     if (objJournal.Attachments != null && objJournal.Attachments.Count > 0)
-                        JnlClosedEnvelopeBitMap = Common.BitMapAttachImg;
+                        JnlAttachBitMap = Common.BitMapAttachImg;
 
                     p_DataTable.Rows.Add(
                                              false,
                                              Common.BitMapJournalImg,
-                                             JnlClosedEnvelopeBitMap,
+                                             JnlAttachBitMap,
                                              objJournal.Subject,
                                              string.Empty,
                                              string.Empty,
@@ -597,16 +597,16 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     Mail objMail = (Mail)p_GenItem;
 
-                    Bitmap ReadmailOpenEnvelopeBitMap = null;
+                    Bitmap MailIconBitMap = null;
 
                     if (objMail.UnRead)
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapUnReadMailImg;
+                        MailIconBitMap = Common.BitMapUnReadMailImg;
                     else
-                        ReadmailOpenEnvelopeBitMap = Common.BitMapReadMailImg;
+                        MailIconBitMap = Common.BitMapReadMailImg;
 
                     p_DataTable.Rows.Add(
                                              false,
-                                             ReadmailOpenEnvelopeBitMap,
+                                             MailIconBitMap,
                                              objMail.Subject,
                                              Convert.ToString(objMail.CreationTime),
                                              objMail.Categories ,

@@ -330,9 +330,9 @@ namespace RalneLio.Tools.OutlookComponent
 
                     string id = p_objDistList.DistList_ID.m_objFolderID.GetUniqueFolderID();
                     id = id.Remove(id.LastIndexOf('_'));
-                    string ReadderPath = string.Empty;
+                    string FolderPath = string.Empty;
                     string filtes = string.Empty;
-                    Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out ReadderPath);
+                    Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out FolderPath);
 
                     ExportItem(p_objDistList.DistList_ID, objfold, m_ExpInfoObj);
                 }
@@ -346,19 +346,19 @@ namespace RalneLio.Tools.OutlookComponent
                         strUniqueFolderID += "_Contact";
                     }
 
-                    DataTable objCalendarDataTable = null;
+                    DataTable objDistListDataTable = null;
 
                     if (m_ReaderId_Dict.ContainsKey(strReaderId) == false)
                     {
-                        objCalendarDataTable = GetAppropriateDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
-                        AssigRowToDT((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objCalendarDataTable, p_objDistList);
+                        objDistListDataTable = GetAppropriateDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable, p_objDistList);
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
-                        m_FoldId_Dt_Dict.Add(strUniqueFolderID, objCalendarDataTable);
+                        m_FoldId_Dt_Dict.Add(strUniqueFolderID, objDistListDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
+                            AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable);
                         }
                     }
                     else
@@ -370,16 +370,16 @@ namespace RalneLio.Tools.OutlookComponent
                         if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID) == false ||
                             m_ReaderId_Dict[strReaderId][strUniqueFolderID] == null)
                         {
-                            objCalendarDataTable = GetAppropriateDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
+                            objDistListDataTable = GetAppropriateDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID))
-                                m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objCalendarDataTable;
+                                m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objDistListDataTable;
                             else
-                                m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objCalendarDataTable);
+                                m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objDistListDataTable);
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
+                                AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable);
                             }
                         }
 
@@ -429,9 +429,9 @@ namespace RalneLio.Tools.OutlookComponent
 
                     string id = p_objJournal.Journal_ID.m_objFolderID.GetUniqueFolderID();
                     id = id.Remove(id.LastIndexOf('_'));
-                    string ReadderPath = string.Empty;
+                    string FolderPath = string.Empty;
                     string filtes = string.Empty;
-                    Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out ReadderPath);
+                    Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out FolderPath);
 
                     ExportItem(p_objJournal.Journal_ID, objfold, m_ExpInfoObj);
                 }
@@ -445,19 +445,19 @@ namespace RalneLio.Tools.OutlookComponent
                         strUniqueFolderID += "_Journal";
                     }
 
-                    DataTable objCalendarDataTable = null;
+                    DataTable objJournalDataTable = null;
 
                     if (m_ReaderId_Dict.ContainsKey(strReaderId) == false)
                     {
-                        objCalendarDataTable = GetAppropriateDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
-                        AssigRowToDT((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objCalendarDataTable, p_objJournal);
+                        objJournalDataTable = GetAppropriateDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable, p_objJournal);
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
-                        m_FoldId_Dt_Dict.Add(strUniqueFolderID, objCalendarDataTable);
+                        m_FoldId_Dt_Dict.Add(strUniqueFolderID, objJournalDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
+                            AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable);
                         }
                     }
                     else
@@ -469,16 +469,16 @@ namespace RalneLio.Tools.OutlookComponent
                         if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID) == false ||
                             m_ReaderId_Dict[strReaderId][strUniqueFolderID] == null)
                         {
-                            objCalendarDataTable = GetAppropriateDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
+                            objJournalDataTable = GetAppropriateDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID))
-                                m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objCalendarDataTable;
+                                m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objJournalDataTable;
                             else
-                                m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objCalendarDataTable);
+                                m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objJournalDataTable);
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
+                                AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable);
                             }
                         }
 
@@ -527,9 +527,9 @@ namespace RalneLio.Tools.OutlookComponent
 
                     string id = p_objNote.Note_ID.m_objFolderID.GetUniqueFolderID();
                     id = id.Remove(id.LastIndexOf('_'));
-                    string ReadderPath = string.Empty;
+                    string FolderPath = string.Empty;
                     string filtes = string.Empty;
-                    Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out ReadderPath);
+                    Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out FolderPath);
 
                     ExportItem(p_objNote.Note_ID, objfold, m_ExpInfoObj);
                 }
@@ -543,19 +543,19 @@ namespace RalneLio.Tools.OutlookComponent
                         strUniqueFolderID += "_Note";
                     }
 
-                    DataTable objCalendarDataTable = null;
+                    DataTable objNoteDataTable = null;
 
                     if (m_ReaderId_Dict.ContainsKey(strReaderId) == false)
                     {
-                        objCalendarDataTable = GetAppropriateDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
-                        AssigRowToDT((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objCalendarDataTable, p_objNote);
+                        objNoteDataTable = GetAppropriateDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable, p_objNote);
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
-                        m_FoldId_Dt_Dict.Add(strUniqueFolderID, objCalendarDataTable);
+                        m_FoldId_Dt_Dict.Add(strUniqueFolderID, objNoteDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
+                            AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable);
                         }
                     }
                     else
@@ -567,16 +567,16 @@ namespace RalneLio.Tools.OutlookComponent
                         if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID) == false ||
                             m_ReaderId_Dict[strReaderId][strUniqueFolderID] == null)
                         {
-                            objCalendarDataTable = GetAppropriateDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
+                            objNoteDataTable = GetAppropriateDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID))
-                                m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objCalendarDataTable;
+                                m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objNoteDataTable;
                             else
-                                m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objCalendarDataTable);
+                                m_ReaderId_Dict[strReaderId].Add(strUniqueFolderID, objNoteDataTable);
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objCalendarDataTable);
+                                AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable);
                             }
                         }
 

@@ -56,12 +56,12 @@ namespace RalneLio.Tools.OutlookComponent
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
                     string strIconKey = string.Empty;
-                    string strReadermboxId = string.Empty;
+                    string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
                         GetFolderFromFolderListTreeView(strFoldId,
                             objTemp.m_strSrcFilePath,
-                            out strReadermboxId);
+                            out strFolderPath);
 
                     ExportItem(p_objTask.Task_ID, objFold, m_ExpInfoObj);
                 }
@@ -154,12 +154,12 @@ namespace RalneLio.Tools.OutlookComponent
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
                     string strIconKey = string.Empty;
-                    string strReadermboxId = string.Empty;
+                    string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
                         GetFolderFromFolderListTreeView(strFoldId,
                             objTemp.m_strSrcFilePath,
-                            out strReadermboxId);
+                            out strFolderPath);
 
                     ExportItem(p_objContact.Contact_ID, objFold, m_ExpInfoObj);
                 }
@@ -252,12 +252,12 @@ namespace RalneLio.Tools.OutlookComponent
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
                     string strIconKey = string.Empty;
-                    string strReadermboxId = string.Empty;
+                    string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
                         GetFolderFromFolderListTreeView(strFoldId,
                             objTemp.m_strSrcFilePath,
-                            out strReadermboxId);
+                            out strFolderPath);
 
                     ExportItem(p_objAppointment.Appointment_ID, objFold, m_ExpInfoObj);
                 }
@@ -358,12 +358,12 @@ namespace RalneLio.Tools.OutlookComponent
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
                     string strIconKey = string.Empty;
-                    string strReadermboxId = string.Empty;
+                    string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
                         GetFolderFromFolderListTreeView(strFoldId,
                             objTemp.m_strSrcFilePath,
-                            out strReadermboxId);
+                            out strFolderPath);
 
                     ExportItem(p_objMail.m_objMail_ID, objFold, m_ExpInfoObj);
                 }

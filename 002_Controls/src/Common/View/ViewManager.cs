@@ -371,7 +371,7 @@ namespace RalneLio.Tools.OutlookComponent
             }
             catch (Exception Ex)
             {
-                LogObj.LogError(CLASS_NAME, "AddFilePresenterFolderIdToSelectedList", Ex);
+                LogObj.LogError(CLASS_NAME, "AddFolderIdToSelectedList", Ex);
             }
         }
 

@@ -21,7 +21,7 @@ namespace GalneVan.Tools.SysPanel
     /// </summary>
     public class SysPanel : Panel
     {
-        public enum MyEnum
+        public enum BorderColor
         {
             Default
         }
@@ -34,7 +34,7 @@ namespace GalneVan.Tools.SysPanel
 
         public bool IsCurledEdge { get; set; }
 
-        public MyEnum PanelBorderColor { get; set; }
+        public BorderColor PanelBorderColor { get; set; }
     }
 }
 
