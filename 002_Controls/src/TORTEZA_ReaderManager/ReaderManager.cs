@@ -94,7 +94,7 @@ namespace TORTEZA.ReaderManager
             {
                 try
                 {
-                    if (type.Name.ToString().Equals(FactoryClassName)
+                    if (type.Name.Equals(FactoryClassName)
                         && type.IsInterface == false
                         && type.IsClass == true && CheckBaseType(type)
                         && type.BaseType != null

@@ -77,7 +77,7 @@ namespace TORTEZA.WriterManager
         public object GetWriter(string p_strDLLFullPath, string FactoryClassName, object[] p_objParams)
         {
 
-            m_objLogFile.Info("ReaderManager -> GetReader()");
+            m_objLogFile.Info("WriterManager -> GetWriter()");
 
             if (!File.Exists(p_strDLLFullPath))
             {
@@ -116,7 +116,7 @@ namespace TORTEZA.WriterManager
             {
                 try
                 {
-                    if (type.Name.ToString().Equals(FactoryClassName)
+                    if (type.Name.Equals(FactoryClassName)
                         && type.IsInterface == false
                         && type.IsClass == true && CheckBaseType(type)
                         && type.BaseType != null
@@ -129,7 +129,7 @@ namespace TORTEZA.WriterManager
                 }
                 catch (Exception ex)
                 {
-                    m_objLogFile.Error(ex.Message.ToString());
+                    m_objLogFile.Error(ex.Message);
                 }
             }
 

@@ -170,7 +170,7 @@ namespace RalneLio.Tools.OutlookComponent
                         if (node != null)
                         {
                             if (node.Attributes["Name"] != null)
-                                lstName.Add(Convert.ToString(node.Attributes["Name"].Value));
+                                lstName.Add(node.Attributes["Name"].Value);
                         }
                     }
                 }
@@ -337,7 +337,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                     Common.Scantype = _AddFileWin.SelectedScanMode;
                     ++AddedFileCnt;
-                    if ((int)(Common.Scantype) == 1)
+                    if (Common.Scantype == ScanType.Foreground)
                     {
                         OutlookStyleUIObj.InitializeAllViews(); 
                     }

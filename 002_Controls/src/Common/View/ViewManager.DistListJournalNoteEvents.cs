@@ -115,7 +115,7 @@ namespace RalneLio.Tools.OutlookComponent
                         {
                             System.IO.File.Delete(strFileArr[cnt]);
                         }
-                        catch (Exception ex) { }
+                        catch (Exception) { }
                     }
                 }
 
@@ -129,7 +129,7 @@ namespace RalneLio.Tools.OutlookComponent
                         {
                             System.IO.File.Delete(strFileArr[cnt]);
                         }
-                        catch (Exception ex) { }
+                        catch (Exception) { }
                     }
                 }
             }
@@ -331,7 +331,6 @@ namespace RalneLio.Tools.OutlookComponent
                     string id = p_objDistList.DistList_ID.m_objFolderID.GetUniqueFolderID();
                     id = id.Remove(id.LastIndexOf('_'));
                     string FolderPath = string.Empty;
-                    string filtes = string.Empty;
                     Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out FolderPath);
 
                     ExportItem(p_objDistList.DistList_ID, objfold, m_ExpInfoObj);
@@ -350,27 +349,23 @@ namespace RalneLio.Tools.OutlookComponent
 
                     if (m_ReaderId_Dict.ContainsKey(strReaderId) == false)
                     {
-                        objDistListDataTable = GetAppropriateDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
-                        AssigRowToDT((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable, p_objDistList);
+                        objDistListDataTable = GetAppropriateDataTable(p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT(p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable, p_objDistList);
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strUniqueFolderID, objDistListDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable);
+                            AssignDataTable(p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable);
                         }
                     }
                     else
                     {
-                        ContactsViewUserControl objContactsViewControl = null;
-                        if (ViewDict.ContainsKey("ContactsViewUserControl"))
-                            objContactsViewControl = (ContactsViewUserControl)ViewDict["ContactsViewUserControl"];
-
                         if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID) == false ||
                             m_ReaderId_Dict[strReaderId][strUniqueFolderID] == null)
                         {
-                            objDistListDataTable = GetAppropriateDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
+                            objDistListDataTable = GetAppropriateDataTable(p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID))
                                 m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objDistListDataTable;
@@ -379,15 +374,15 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable);
+                                AssignDataTable(p_objDistList.DistList_ID.m_objFolderID.m_FolderType, objDistListDataTable);
                             }
                         }
 
-                        AssigRowToDT((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objDistList);
+                        AssigRowToDT(p_objDistList.DistList_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objDistList);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl((FolderType)p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objDistList.DistList_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }
@@ -430,7 +425,6 @@ namespace RalneLio.Tools.OutlookComponent
                     string id = p_objJournal.Journal_ID.m_objFolderID.GetUniqueFolderID();
                     id = id.Remove(id.LastIndexOf('_'));
                     string FolderPath = string.Empty;
-                    string filtes = string.Empty;
                     Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out FolderPath);
 
                     ExportItem(p_objJournal.Journal_ID, objfold, m_ExpInfoObj);
@@ -449,27 +443,23 @@ namespace RalneLio.Tools.OutlookComponent
 
                     if (m_ReaderId_Dict.ContainsKey(strReaderId) == false)
                     {
-                        objJournalDataTable = GetAppropriateDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
-                        AssigRowToDT((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable, p_objJournal);
+                        objJournalDataTable = GetAppropriateDataTable(p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT(p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable, p_objJournal);
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strUniqueFolderID, objJournalDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable);
+                            AssignDataTable(p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable);
                         }
                     }
                     else
                     {
-                        JournalsViewUserControl objJournalView = null;
-                        if (ViewDict.ContainsKey("JournalsViewUserControl"))
-                            objJournalView = (JournalsViewUserControl)ViewDict["JournalsViewUserControl"];
-
                         if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID) == false ||
                             m_ReaderId_Dict[strReaderId][strUniqueFolderID] == null)
                         {
-                            objJournalDataTable = GetAppropriateDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
+                            objJournalDataTable = GetAppropriateDataTable(p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID))
                                 m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objJournalDataTable;
@@ -478,15 +468,15 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable);
+                                AssignDataTable(p_objJournal.Journal_ID.m_objFolderID.m_FolderType, objJournalDataTable);
                             }
                         }
 
-                        AssigRowToDT((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objJournal);
+                        AssigRowToDT(p_objJournal.Journal_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objJournal);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl((FolderType)p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objJournal.Journal_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }
@@ -528,7 +518,6 @@ namespace RalneLio.Tools.OutlookComponent
                     string id = p_objNote.Note_ID.m_objFolderID.GetUniqueFolderID();
                     id = id.Remove(id.LastIndexOf('_'));
                     string FolderPath = string.Empty;
-                    string filtes = string.Empty;
                     Folder objfold = (Folder)OutlookStyleUIObj.GetFolderFromFolderListTreeView(id, objReaderObj.m_strSrcFilePath, out FolderPath);
 
                     ExportItem(p_objNote.Note_ID, objfold, m_ExpInfoObj);
@@ -547,27 +536,23 @@ namespace RalneLio.Tools.OutlookComponent
 
                     if (m_ReaderId_Dict.ContainsKey(strReaderId) == false)
                     {
-                        objNoteDataTable = GetAppropriateDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
-                        AssigRowToDT((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable, p_objNote);
+                        objNoteDataTable = GetAppropriateDataTable(p_objNote.Note_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT(p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable, p_objNote);
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strUniqueFolderID, objNoteDataTable);
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable);
+                            AssignDataTable(p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable);
                         }
                     }
                     else
                     {
-                        NotesViewUserControl objNotesView = null;
-                        if (ViewDict.ContainsKey("NotesViewUserControl"))
-                            objNotesView = (NotesViewUserControl)ViewDict["NotesViewUserControl"];
-
                         if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID) == false ||
                             m_ReaderId_Dict[strReaderId][strUniqueFolderID] == null)
                         {
-                            objNoteDataTable = GetAppropriateDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
+                            objNoteDataTable = GetAppropriateDataTable(p_objNote.Note_ID.m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strUniqueFolderID))
                                 m_ReaderId_Dict[strReaderId][strUniqueFolderID] = objNoteDataTable;
@@ -576,15 +561,15 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable);
+                                AssignDataTable(p_objNote.Note_ID.m_objFolderID.m_FolderType, objNoteDataTable);
                             }
                         }
 
-                        AssigRowToDT((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objNote);
+                        AssigRowToDT(p_objNote.Note_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strUniqueFolderID], p_objNote);
 
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground && m_ReaderId_Dict[strReaderId][strUniqueFolderID].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl((FolderType)p_objNote.Note_ID.m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objNote.Note_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }

@@ -23,7 +23,6 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                GenericMessageItem f_GenMsgItemObj = null;
                 CreateParams NewWriterParams = new CreateParams();
                 GetParams MailHeaderParamObj = new GetParams();
                 MailHeaderParamObj.EnumMode = Mode.READERONLY;
@@ -43,7 +42,7 @@ namespace RalneLio.Tools.OutlookComponent
                 if (!File.Exists(f_MailObj.m_strEMLFilePath))
                 {
                     MailManipulator objMM = new MailManipulator();
-                    bool bResult = objMM.convertEmailItemToEml(ref f_MailObj, f_MailObj.m_strEMLFilePath, UserInput.TempFolderPath);
+                    objMM.convertEmailItemToEml(ref f_MailObj, f_MailObj.m_strEMLFilePath, UserInput.TempFolderPath);
                 }
 
                 if (m_ExportType == Common.ExportAs.EML)
@@ -106,8 +105,7 @@ namespace RalneLio.Tools.OutlookComponent
                     }
                 }
 
-                f_GenMsgItemObj = f_MailObj;
-                NewWriterParams.objGenericMsgItem = f_GenMsgItemObj;
+                NewWriterParams.objGenericMsgItem = f_MailObj;
                 NewWriterParams.DestinationFolderPath = p_ExpInfo.DestFolderPath;
                 NewWriterParams.ShortFolderPath = p_ExpInfo.ShortFolderPath;
                 NewWriterParams.TempStorageFolderPath = UserInput.TempFolderPath;
@@ -514,36 +512,29 @@ namespace RalneLio.Tools.OutlookComponent
                 {
                     case FolderType.Microsoft_Outlook_inbox:
                     case FolderType.Microsoft_Outlook_outbox:
-                        MailID MailIdObj = (MailID)ExportItmObj;
-                        ExportMail(MailIdObj, f_FolderObj, p_ExpInfoObj);
+                        ExportMail((MailID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Microsoft_Outlook_calendar:
-                        AppointmentID AppObj = (AppointmentID)ExportItmObj;
-                        ExportCalender(AppObj, f_FolderObj, p_ExpInfoObj);
+                        ExportCalender((AppointmentID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Microsoft_Outlook_contact:
                         if (ExportItmObj is ContactID)
                         {
-                            ContactID ContactObj = (ContactID)ExportItmObj;
-                            ExportContact(ContactObj, f_FolderObj, p_ExpInfoObj);
+                            ExportContact((ContactID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         }
                         else if (ExportItmObj is DistributionListID)
                         {
-                            DistributionListID DistListObj = (DistributionListID)ExportItmObj;
-                            ExportDistList(DistListObj, f_FolderObj, p_ExpInfoObj);
+                            ExportDistList((DistributionListID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         }
                         break;
                     case FolderType.Microsoft_Outlook_notes:
-                        NoteID NoteObj = (NoteID)ExportItmObj;
-                        ExportNote(NoteObj, f_FolderObj, p_ExpInfoObj);
+                        ExportNote((NoteID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Microsoft_Outlook_tasks:
-                        TaskID TaskObj = (TaskID)ExportItmObj;
-                        ExportTask(TaskObj, f_FolderObj, p_ExpInfoObj);
+                        ExportTask((TaskID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Microsoft_Outlook_journal:
-                        JournalID JournalObj = (JournalID)ExportItmObj;
-                        ExportJournal(JournalObj, f_FolderObj, p_ExpInfoObj);
+                        ExportJournal((JournalID)ExportItmObj, f_FolderObj, p_ExpInfoObj);
                         break;
                 }
             }
@@ -586,8 +577,6 @@ namespace RalneLio.Tools.OutlookComponent
                 DataTable f_FolInfoDT = null;
                 DataRow[] FolInfoDR = null;
                 Folder f_FolderObj = null;
-                GetParams ParamObj = null;
-                GenericMessageItem f_ItmObj = null;
 
                 CreateParams WParams = new CreateParams();
 
@@ -657,11 +646,6 @@ namespace RalneLio.Tools.OutlookComponent
                                 break;
                             }
 
-                            ParamObj = new GetParams();
-                            ParamObj.EnumMode = Mode.READERONLY;
-                            ParamObj.AttachFilter = new AttachFilterOptions();
-                            ParamObj.AttachFilter.ExcludeAll = false;
-
                             switch (f_FolderObj.m_FolderType)
                             {
                                 case FolderType.Microsoft_Outlook_inbox:
@@ -676,8 +660,7 @@ namespace RalneLio.Tools.OutlookComponent
                                     break;
                                 case FolderType.Microsoft_Outlook_contact:
 
-                                    object ContactIDObj = null;
-                                    ContactIDObj = row["Tag"];
+                                    object ContactIDObj = row["Tag"];
 
                                     if (ContactIDObj is ContactID)
                                     {
@@ -685,30 +668,26 @@ namespace RalneLio.Tools.OutlookComponent
                                     }
                                     else if (ContactIDObj is DistributionListID)
                                     {
-                                        if (null != ContactIDObj) ExportItem((DistributionListID)ContactIDObj, f_FolderObj, p_ExpInfoObj);
+                                        if (null != ContactIDObj) ExportItem(ContactIDObj, f_FolderObj, p_ExpInfoObj);
                                     }
                                     break;
                                 case FolderType.Microsoft_Outlook_calendar:
-                                    AppointmentID AppID = null;
-                                    AppID = (AppointmentID)row["Tag"];
+                                    AppointmentID AppID = (AppointmentID)row["Tag"];
 
                                     if (null != AppID) ExportItem(AppID, f_FolderObj, p_ExpInfoObj);
                                     break;
                                 case FolderType.Microsoft_Outlook_notes:
-                                    NoteID NoteID = null;
-                                    NoteID = (NoteID)row["Tag"];
+                                    NoteID NoteID = (NoteID)row["Tag"];
 
                                     if (null != NoteID) ExportItem(NoteID, f_FolderObj, p_ExpInfoObj);
                                     break;
                                 case FolderType.Microsoft_Outlook_tasks:
-                                    TaskID TaskID = null;
-                                    TaskID = (TaskID)row["Tag"];
+                                    TaskID TaskID = (TaskID)row["Tag"];
 
                                     ExportItem(TaskID, f_FolderObj, p_ExpInfoObj);
                                     break;
                                 case FolderType.Microsoft_Outlook_journal:
-                                    JournalID jID = null;
-                                    jID = (JournalID)row["Tag"];
+                                    JournalID jID = (JournalID)row["Tag"];
 
                                     if (null != jID) ExportItem(jID, f_FolderObj, p_ExpInfoObj);
                                     break;

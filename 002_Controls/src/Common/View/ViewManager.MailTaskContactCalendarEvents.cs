@@ -32,7 +32,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                string strReaderId = ((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_objMailboxId.m_strReaderID;
+                string strReaderId = p_objTask.Task_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
 
                 if (ExportFlag)
                 {
@@ -41,7 +41,7 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
 
-                    IReader2 objTemp = m_ReaderId_ReaderObj[((GenericItemID)p_objTask.Task_ID).
+                    IReader2 objTemp = m_ReaderId_ReaderObj[p_objTask.Task_ID.
                                        m_objFolderID.m_objMailboxId.m_strReaderID];
                     if (Common.IsDemoVersion && ExpItmCnt >= 25)
                     {
@@ -52,10 +52,9 @@ namespace RalneLio.Tools.OutlookComponent
 
 
 
-                    string strFoldId = ((GenericItemID)p_objTask.Task_ID).m_objFolderID.GetUniqueFolderID();
+                    string strFoldId = p_objTask.Task_ID.m_objFolderID.GetUniqueFolderID();
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
-                    string strIconKey = string.Empty;
                     string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
@@ -67,8 +66,8 @@ namespace RalneLio.Tools.OutlookComponent
                 }
                 else
                 {
-                    string strFoldId = GetUniqueFolderID(((GenericItemID)p_objTask.Task_ID).m_objFolderID);
-                    if (((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
+                    string strFoldId = GetUniqueFolderID(p_objTask.Task_ID.m_objFolderID);
+                    if (p_objTask.Task_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strFoldId = strFoldId + "_Task";
                     }
@@ -76,8 +75,8 @@ namespace RalneLio.Tools.OutlookComponent
                     DataTable dtNew = null;
                     if (!m_ReaderId_Dict.ContainsKey(strReaderId))
                     {
-                        dtNew = GetAppropriateDataTable(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType);
-                        AssigRowToDT(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType, dtNew, p_objTask);
+                        dtNew = GetAppropriateDataTable(p_objTask.Task_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT(p_objTask.Task_ID.m_objFolderID.m_FolderType, dtNew, p_objTask);
 
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strFoldId, dtNew);
@@ -85,19 +84,15 @@ namespace RalneLio.Tools.OutlookComponent
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType, dtNew);
+                            AssignDataTable(p_objTask.Task_ID.m_objFolderID.m_FolderType, dtNew);
                         }
                     }
                     else
                     {
-                        TasksViewUserControl m_ViewObj = null;
-                        if (ViewDict.ContainsKey("TasksViewUserControl"))
-                            m_ViewObj = (TasksViewUserControl)ViewDict["TasksViewUserControl"];
-
                         if (!m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId) ||
                             null == m_ReaderId_Dict[strReaderId][strFoldId])
                         {
-                            dtNew = GetAppropriateDataTable(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType);
+                            dtNew = GetAppropriateDataTable(p_objTask.Task_ID.m_objFolderID.m_FolderType);
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId))
                                 m_ReaderId_Dict[strReaderId][strFoldId] = dtNew;
                             else
@@ -105,14 +100,14 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType, dtNew);
+                                AssignDataTable(p_objTask.Task_ID.m_objFolderID.m_FolderType, dtNew);
                             }
                         }
-                        AssigRowToDT(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strFoldId], p_objTask);
+                        AssigRowToDT(p_objTask.Task_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strFoldId], p_objTask);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground &&
                             m_ReaderId_Dict[strReaderId][strFoldId].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl(((GenericItemID)p_objTask.Task_ID).m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objTask.Task_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }
@@ -132,7 +127,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                string strReaderId = ((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_objMailboxId.m_strReaderID;
+                string strReaderId = p_objContact.Contact_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
 
                 if (ExportFlag)
                 {
@@ -141,7 +136,7 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
 
-                    IReader2 objTemp = m_ReaderId_ReaderObj[((GenericItemID)p_objContact.Contact_ID).
+                    IReader2 objTemp = m_ReaderId_ReaderObj[p_objContact.Contact_ID.
                                        m_objFolderID.m_objMailboxId.m_strReaderID];
                     if (Common.IsDemoVersion && ExpItmCnt >= 25)
                     {
@@ -150,10 +145,9 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
 
-                    string strFoldId = ((GenericItemID)p_objContact.Contact_ID).m_objFolderID.GetUniqueFolderID();
+                    string strFoldId = p_objContact.Contact_ID.m_objFolderID.GetUniqueFolderID();
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
-                    string strIconKey = string.Empty;
                     string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
@@ -165,8 +159,8 @@ namespace RalneLio.Tools.OutlookComponent
                 }
                 else
                 {
-                    string strFoldId = GetUniqueFolderID(((GenericItemID)p_objContact.Contact_ID).m_objFolderID);
-                    if (((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
+                    string strFoldId = GetUniqueFolderID(p_objContact.Contact_ID.m_objFolderID);
+                    if (p_objContact.Contact_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strFoldId = strFoldId + "_Contact";
                     }
@@ -174,8 +168,8 @@ namespace RalneLio.Tools.OutlookComponent
                     DataTable dtNew = null;
                     if (!m_ReaderId_Dict.ContainsKey(strReaderId))
                     {
-                        dtNew = GetAppropriateDataTable(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType);
-                        AssigRowToDT(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType, dtNew, p_objContact);
+                        dtNew = GetAppropriateDataTable(p_objContact.Contact_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT(p_objContact.Contact_ID.m_objFolderID.m_FolderType, dtNew, p_objContact);
 
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strFoldId, dtNew);
@@ -183,19 +177,15 @@ namespace RalneLio.Tools.OutlookComponent
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType, dtNew);
+                            AssignDataTable(p_objContact.Contact_ID.m_objFolderID.m_FolderType, dtNew);
                         }
                     }
                     else
                     {
-                        ContactsViewUserControl m_ViewObj = null;
-                        if (ViewDict.ContainsKey("ContactsViewUserControl"))
-                            m_ViewObj = (ContactsViewUserControl)ViewDict["ContactsViewUserControl"];
-
                         if (!m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId) ||
                             null == m_ReaderId_Dict[strReaderId][strFoldId])
                         {
-                            dtNew = GetAppropriateDataTable(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType);
+                            dtNew = GetAppropriateDataTable(p_objContact.Contact_ID.m_objFolderID.m_FolderType);
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId))
                                 m_ReaderId_Dict[strReaderId][strFoldId] = dtNew;
                             else
@@ -203,14 +193,14 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType, dtNew);
+                                AssignDataTable(p_objContact.Contact_ID.m_objFolderID.m_FolderType, dtNew);
                             }
                         }
-                        AssigRowToDT(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strFoldId], p_objContact);
+                        AssigRowToDT(p_objContact.Contact_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strFoldId], p_objContact);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground &&
                             m_ReaderId_Dict[strReaderId][strFoldId].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl(((GenericItemID)p_objContact.Contact_ID).m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objContact.Contact_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }
@@ -230,7 +220,7 @@ namespace RalneLio.Tools.OutlookComponent
         {
             try
             {
-                string strReaderId = ((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_objMailboxId.m_strReaderID;
+                string strReaderId = p_objAppointment.Appointment_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
 
                 if (ExportFlag)
                 {
@@ -239,7 +229,7 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
 
-                    IReader2 objTemp = m_ReaderId_ReaderObj[((GenericItemID)p_objAppointment.Appointment_ID).
+                    IReader2 objTemp = m_ReaderId_ReaderObj[p_objAppointment.Appointment_ID.
                                        m_objFolderID.m_objMailboxId.m_strReaderID];
                     if (Common.IsDemoVersion && ExpItmCnt >= 25)
                     {
@@ -248,10 +238,9 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
                 
-                    string strFoldId = ((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.GetUniqueFolderID();
+                    string strFoldId = p_objAppointment.Appointment_ID.m_objFolderID.GetUniqueFolderID();
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
-                    string strIconKey = string.Empty;
                     string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
@@ -263,8 +252,8 @@ namespace RalneLio.Tools.OutlookComponent
                 }
                 else
                 {
-                    string strFoldId = GetUniqueFolderID(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID);
-                    if (((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
+                    string strFoldId = GetUniqueFolderID(p_objAppointment.Appointment_ID.m_objFolderID);
+                    if (p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strFoldId = strFoldId + "_Calendar";
                     }
@@ -272,8 +261,8 @@ namespace RalneLio.Tools.OutlookComponent
                     DataTable dtNew = null;
                     if (!m_ReaderId_Dict.ContainsKey(strReaderId))
                     {
-                        dtNew = GetAppropriateDataTable(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType);
-                        AssigRowToDT(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType, dtNew, p_objAppointment);
+                        dtNew = GetAppropriateDataTable(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType);
+                        AssigRowToDT(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType, dtNew, p_objAppointment);
 
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strFoldId, dtNew);
@@ -281,19 +270,15 @@ namespace RalneLio.Tools.OutlookComponent
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType, dtNew);
+                            AssignDataTable(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType, dtNew);
                         }
                     }
                     else
                     {
-                        CalendarsViewUserControl m_ViewObj = null;
-                        if (ViewDict.ContainsKey("CalendarsViewUserControl"))
-                            m_ViewObj = (CalendarsViewUserControl)ViewDict["CalendarsViewUserControl"];
-
                         if (!m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId) ||
                             null == m_ReaderId_Dict[strReaderId][strFoldId])
                         {
-                            dtNew = GetAppropriateDataTable(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType);
+                            dtNew = GetAppropriateDataTable(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType);
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId))
                                 m_ReaderId_Dict[strReaderId][strFoldId] = dtNew;
                             else
@@ -301,14 +286,14 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType, dtNew);
+                                AssignDataTable(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType, dtNew);
                             }
                         }
-                        AssigRowToDT(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strFoldId], p_objAppointment);
+                        AssigRowToDT(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType, m_ReaderId_Dict[strReaderId][strFoldId], p_objAppointment);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground &&
                             m_ReaderId_Dict[strReaderId][strFoldId].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl(((GenericItemID)p_objAppointment.Appointment_ID).m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objAppointment.Appointment_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }
@@ -333,10 +318,10 @@ namespace RalneLio.Tools.OutlookComponent
                 if (!File.Exists(p_objMail.m_strEMLFilePath))
                 {
                     MailManipulator objMailManipulator = new MailManipulator();
-                    bool bResult = objMailManipulator.convertEmailItemToEml(ref p_objMail, p_objMail.m_strEMLFilePath, UserInput.TempFolderPath);
+                    objMailManipulator.convertEmailItemToEml(ref p_objMail, p_objMail.m_strEMLFilePath, UserInput.TempFolderPath);
                 }
 
-                string strReaderId = ((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_objMailboxId.m_strReaderID;
+                string strReaderId = p_objMail.m_objMail_ID.m_objFolderID.m_objMailboxId.m_strReaderID;
 
                 if (ExportFlag)
                 {
@@ -345,7 +330,7 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
 
-                    IReader2 objTemp = m_ReaderId_ReaderObj[((GenericItemID)p_objMail.m_objMail_ID).
+                    IReader2 objTemp = m_ReaderId_ReaderObj[p_objMail.m_objMail_ID.
                                        m_objFolderID.m_objMailboxId.m_strReaderID];
                     if (Common.IsDemoVersion && ExpItmCnt >= 25)
                     {
@@ -354,10 +339,9 @@ namespace RalneLio.Tools.OutlookComponent
                         return;
                     }
 
-                    string strFoldId = ((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.GetUniqueFolderID();
+                    string strFoldId = p_objMail.m_objMail_ID.m_objFolderID.GetUniqueFolderID();
                     strFoldId = strFoldId.Remove(strFoldId.LastIndexOf('_'));
 
-                    string strIconKey = string.Empty;
                     string strFolderPath = string.Empty;
 
                     Folder objFold = (Folder)OutlookStyleUIObj.
@@ -369,8 +353,8 @@ namespace RalneLio.Tools.OutlookComponent
                 }
                 else
                 {
-                    string strFoldId = GetUniqueFolderID(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID);
-                    if (((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
+                    string strFoldId = GetUniqueFolderID(p_objMail.m_objMail_ID.m_objFolderID);
+                    if (p_objMail.m_objMail_ID.m_objFolderID.m_FolderType == FolderType.Outlook_PersonalFolder)
                     {
                         strFoldId = strFoldId + "_Mail";
                     }
@@ -378,9 +362,9 @@ namespace RalneLio.Tools.OutlookComponent
                     DataTable dtNew = null;
                     if (!m_ReaderId_Dict.ContainsKey(strReaderId))
                     {
-                        dtNew = GetAppropriateDataTable(((GenericItemID)p_objMail.m_objMail_ID).
+                        dtNew = GetAppropriateDataTable(p_objMail.m_objMail_ID.
                                                m_objFolderID.m_FolderType);
-                        AssigRowToDT(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType, dtNew, p_objMail);
+                        AssigRowToDT(p_objMail.m_objMail_ID.m_objFolderID.m_FolderType, dtNew, p_objMail);
 
                         m_FoldId_Dt_Dict = new Dictionary<string, DataTable>();
                         m_FoldId_Dt_Dict.Add(strFoldId, dtNew);
@@ -388,7 +372,7 @@ namespace RalneLio.Tools.OutlookComponent
                         m_ReaderId_Dict.Add(strReaderId, m_FoldId_Dt_Dict);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                         {
-                            AssignDataTable(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType, dtNew);
+                            AssignDataTable(p_objMail.m_objMail_ID.m_objFolderID.m_FolderType, dtNew);
                         }
                     }
                     else
@@ -396,7 +380,7 @@ namespace RalneLio.Tools.OutlookComponent
                         if (!m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId) ||
                             null == m_ReaderId_Dict[strReaderId][strFoldId])
                         {
-                            dtNew = GetAppropriateDataTable(((GenericItemID)p_objMail.m_objMail_ID).
+                            dtNew = GetAppropriateDataTable(p_objMail.m_objMail_ID.
                                                    m_objFolderID.m_FolderType);
 
                             if (m_ReaderId_Dict[strReaderId].ContainsKey(strFoldId))
@@ -406,16 +390,16 @@ namespace RalneLio.Tools.OutlookComponent
 
                             if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground)
                             {
-                                AssignDataTable(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType, dtNew);
+                                AssignDataTable(p_objMail.m_objMail_ID.m_objFolderID.m_FolderType, dtNew);
                             }
                         }
 
-                        AssigRowToDT(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType, 
+                        AssigRowToDT(p_objMail.m_objMail_ID.m_objFolderID.m_FolderType, 
                             m_ReaderId_Dict[strReaderId][strFoldId], p_objMail);
                         if (m_Readerid_ScanType[strReaderId] == ScanType.Foreground &&
                             m_ReaderId_Dict[strReaderId][strFoldId].Rows.Count % 20 == 0)
                         {
-                            UpdateUserControl(((GenericItemID)p_objMail.m_objMail_ID).m_objFolderID.m_FolderType);
+                            UpdateUserControl(p_objMail.m_objMail_ID.m_objFolderID.m_FolderType);
                         }
                     }
                 }

@@ -91,7 +91,6 @@ namespace RalneLio.Tools.OutlookComponent
                 string l_ReaderId = string.Empty;
                 string l_FolderPath = string.Empty;
                 ArrayList l_SelectedFolderIDColl = null;
-                FolderID l_FolderIDObj = null;
                 Folder l_FolderObj = null;
                 IReader2 l_Reader = null;
                 string l_NodeHtStr = string.Empty;
