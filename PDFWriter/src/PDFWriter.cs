@@ -249,7 +249,7 @@ namespace TORTEZA.Writer.PDFWriter
                         l_lstNames.Add(l_objAtt.FileName);
                 }
             }
-            l_fnAdd("Attachments:", string.Join("; ", l_lstNames.ToArray()));
+            l_fnAdd("Attachments:", string.Join("; ", l_lstNames));
             return l_lstLines;
         }
 

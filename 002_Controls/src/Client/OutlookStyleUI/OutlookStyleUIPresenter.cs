@@ -261,7 +261,7 @@ namespace RalneLio.Tools.OutlookComponent
                 OutlookStyleUIObj.AboutUsToolStripMenuItemText= Common.ClassObjects.ResourceStrManager
                     .GetString("OUTLOOKSTYLEUIFORM_ABOUT_US", Common.Strings.AppLanguage);
 
-                OutlookStyleUIObj.HelpContentsToolStripMenuItem= Common.ClassObjects.ResourceStrManager
+                OutlookStyleUIObj.HelpContentsToolStripMenuItemText= Common.ClassObjects.ResourceStrManager
                     .GetString("OUTLOOKSTYLEUIFORM_HELP", Common.Strings.AppLanguage);
 
                 OutlookStyleUIObj.exitToolStripMenuItemText= Common.ClassObjects.ResourceStrManager

@@ -129,7 +129,7 @@ namespace RalneLio.Tools.OutlookComponent
         internal string AddFileToolStripMenuItemText { set { SetItemText(addFileToolStripMenuItem, value); } }
         internal string ExportToolStripMenuItemText { set { SetItemText(exportToolStripMenuItem, value); } }
         internal string AboutUsToolStripMenuItemText { set { SetItemText(aboutUsToolStripMenuItem, value); } }
-        internal string HelpContentsToolStripMenuItem { set { SetItemText(helpContentsToolStripMenuItem, value); } }
+        internal string HelpContentsToolStripMenuItemText { set { SetItemText(helpContentsToolStripMenuItem, value); } }
         internal string exitToolStripMenuItemText { set { SetItemText(exitToolStripMenuItem, value); } }
         internal string activateToolStripMenuItemText { set { SetItemText(activateToolStripMenuItem, value); } }
         internal string toolStrpMnuItem_BuyText { set { SetItemText(toolStrpMnuItem_Buy, value); } }

@@ -73,8 +73,8 @@ namespace SysPreviewControls.UserControls
             this.sysPanel_Attachments.Visible = false;
             this.sysListBox_Attachments.Dock = DockStyle.Fill;
             this.sysListBox_Attachments.IntegralHeight = false;
-            this.sysListBox_Attachments.DoubleClick += this.sysButton_Save_Click;
-            l_Save.Click += this.sysButton_Save_Click;
+            this.sysListBox_Attachments.DoubleClick += this.SaveAttachment_Click;
+            l_Save.Click += this.SaveAttachment_Click;
             // 
             // sysTextBox_Body
             // 
@@ -173,7 +173,7 @@ namespace SysPreviewControls.UserControls
         }
 
         /// <summary>Saves the chosen attachment (the only one when none is chosen) where the user says</summary>
-        private void sysButton_Save_Click(object sender, EventArgs e)
+        private void SaveAttachment_Click(object sender, EventArgs e)
         {
             try
             {
@@ -193,7 +193,7 @@ namespace SysPreviewControls.UserControls
             }
             catch (Exception ex)
             {
-                m_LogObj.LogError(CLASS_NAME, "sysButton_Save_Click", ex);
+                m_LogObj.LogError(CLASS_NAME, "SaveAttachment_Click", ex);
                 Util.ShowAlert("Save As", null, ex.Message, Choice.OK, IconType.Error);
             }
         }
